@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class MenuOptionsFullscreen : MonoBehaviour {
+
+	[SerializeField] UIToggle ToggleFullscreen;
+	
+	public delegate void FullscreenChangedDelegate(bool isFullscreen);
+	public event FullscreenChangedDelegate FullscreenChanged;
+	
+	void Start()
+	{
+	
+	}
+	
+	/// <summary>
+	/// Sends the toggle's new state, true meaning fullscreen.
+	/// </summary>
+	public void OnFullscreenValueChanged()
+	{
+		if(FullscreenChanged != null)
+		{
+			FullscreenChanged(ToggleFullscreen.value);
+		}
+	}
+}
