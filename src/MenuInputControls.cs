@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the camera key rebinding buttons and their settings toggles; _inputController and
-/// _cameraController are assigned nowhere in this class.
+/// Holds the camera key rebinding buttons and their settings toggles; _cameraController is
+/// assigned nowhere in this class.
 /// </summary>
 public class MenuInputControls : MonoBehaviour {
 
@@ -27,4 +27,50 @@ public class MenuInputControls : MonoBehaviour {
 	private CameraController _cameraController;
 	
 	public static string kTag = "MenuInputController";
+
+	//show the input controller's keys on the buttons
+	public void LoadKeys()
+	{
+		_inputController = InputController.Instance;
+
+		ZoomInButton.InitializeKey(_inputController.ZoomInKey);
+		ZoomOutButton.InitializeKey(_inputController.ZoomOutKey);
+		PanUpButton.InitializeKey(_inputController.PanUpKey);
+		PanDownButton.InitializeKey(_inputController.PanDownKey);
+		PanLeftButton.InitializeKey(_inputController.PanLeftKey);
+		PanRightButton.InitializeKey(_inputController.PanRightKey);
+		RotateLeftButton.InitializeKey(_inputController.RotateLeftKey);
+		RotateRightButton.InitializeKey(_inputController.RotateRightKey);
+	}
+
+	//invoked by the save button
+	public void SaveKeys()
+	{
+		_inputController.ZoomInKey = ZoomInButton.SaveKey();
+		_inputController.ZoomOutKey = ZoomOutButton.SaveKey();
+		_inputController.PanUpKey = PanUpButton.SaveKey();
+		_inputController.PanDownKey = PanDownButton.SaveKey();
+		_inputController.PanLeftKey = PanLeftButton.SaveKey();
+		_inputController.PanRightKey = PanRightButton.SaveKey();
+		_inputController.RotateLeftKey = RotateLeftButton.SaveKey();
+		_inputController.RotateRightKey = RotateRightButton.SaveKey();
+
+		_inputController.Save();
+		PlayerPrefs.Save();
+
+		SaveButton.isEnabled = false;
+	}
+
+	//invoked by the reset button; the keys are kept only once saved
+	public void ResetKeys()
+	{
+		ZoomInButton.ResetToDefault(KeyCode.Z);
+		ZoomOutButton.ResetToDefault(KeyCode.X);
+		PanUpButton.ResetToDefault(KeyCode.W);
+		PanDownButton.ResetToDefault(KeyCode.S);
+		PanLeftButton.ResetToDefault(KeyCode.A);
+		PanRightButton.ResetToDefault(KeyCode.D);
+		RotateLeftButton.ResetToDefault(KeyCode.Q);
+		RotateRightButton.ResetToDefault(KeyCode.E);
+	}
 }

@@ -34,6 +34,10 @@ public class MenuOptions : MonoBehaviour {
 	
 	void Awake()
 	{
+		if(OptionFullscreen != null)
+		{
+			OptionFullscreen.FullscreenChanged += OnFullscreenChanged;
+		}
 
 		if(OptionScreenResolutionParent != null)
 		{
@@ -71,6 +75,7 @@ public class MenuOptions : MonoBehaviour {
     //invoked by the OnClicked event via the editor.
     public void OnApplyChanges()
     {
+        SaveOptions();
     }
 	
 	//apply new sfx volume settings
@@ -93,6 +98,7 @@ public class MenuOptions : MonoBehaviour {
 
 	void OnFullscreenChanged(bool isFullscreen)
 	{
+		Screen.fullScreen = isFullscreen;
 	}
 
 	//saving all the changes made to PC options
@@ -103,28 +109,34 @@ public class MenuOptions : MonoBehaviour {
 		
 	public void SetFullScreen()
 	{
+		Screen.fullScreen = true;
 	}
 	
 	public void SetWindowed()
 	{
+		Screen.fullScreen = false;
 	}
 	
 	public void ShowResolutionDropdown()
 	{
+		ResolutionDropdown.gameObject.SetActive(true);
 	}
 	
 	public void HideResolutionDropdown()
 	{
+		ResolutionDropdown.Hide();
 	}
 	
 	//button toggle for PC
 	public void OnAudioVideoClicked()
 	{
+		ShowAudioVideo();
 	}
 	
 	//button toggle for PC
 	public void OnCameraControlsClicked()
 	{
+		ShowCameraControls();
 	}	
 	
 	private void ShowAudioVideo()
@@ -156,5 +168,7 @@ public class MenuOptions : MonoBehaviour {
 	{
 		//wait for 1 frame for keyboardcontroller to load in key bindings
 		yield return null;
+
+		InputMenu.LoadKeys();
 	}
 }

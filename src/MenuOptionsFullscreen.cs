@@ -9,7 +9,7 @@ public class MenuOptionsFullscreen : MonoBehaviour {
 	
 	void Start()
 	{
-	
+		ToggleFullscreen.value = Screen.fullScreen;
 	}
 	
 	/// <summary>

@@ -22,7 +22,20 @@ public class MenuOptionsPC : MonoBehaviour {
 	
 	void OnEnable ()
 	{
+		LoadSupportedResolutions();
 		
+		int width = PlayerPrefs.GetInt(kKeyScreenWidth, Screen.width);
+		int height = PlayerPrefs.GetInt(kKeyScreenHeight, Screen.height);
+		foreach(Resolution res in Screen.resolutions)
+		{
+			if(res.width == width && res.height == height)
+			{
+				ListResolutions.value = res.ToString();
+			}
+		}
+		
+		_isFullscreen = PlayerPrefs.GetInt(kKeyFullscreen, Screen.fullScreen? 1: 0) == 1;
+		SpriteFullscreenToggle.spriteName = _isFullscreen? "ButtonConfirm":"ButtonCancel";
 	}
 	
 	public void ToggleFullscreen()
@@ -36,6 +49,13 @@ public class MenuOptionsPC : MonoBehaviour {
 	
 	public void ApplyVideoSettings()
 	{
+		Resolution res = (Resolution)ListResolutions.itemData[ListResolutions.items.IndexOf(ListResolutions.value)];
+		Screen.SetResolution(res.width, res.height, _isFullscreen);
+		
+		PlayerPrefs.SetInt(kKeyScreenWidth, res.width);
+		PlayerPrefs.SetInt(kKeyScreenHeight, res.height);
+		PlayerPrefs.SetInt(kKeyFullscreen, _isFullscreen? 1: 0);
+		PlayerPrefs.Save();
 	}
 
 	

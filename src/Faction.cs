@@ -1,0 +1,6 @@
+public enum Faction
+{
+	Daqan,
+	Uthuk,
+	Bandit
+}

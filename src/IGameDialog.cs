@@ -1,0 +1,5 @@
+public interface IGameDialog
+{
+	bool IsVisible { get; }
+	void HideDialog();
+}

@@ -1,0 +1,5 @@
+public enum LoreCardPlayType
+{
+	Offensive,
+	Defensive
+}

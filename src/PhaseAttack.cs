@@ -1,0 +1,7 @@
+public class PhaseAttack : PhaseBase
+{
+	protected override void TransitionToNextPhase()
+	{
+		_game.TransitionToPhase<PhaseEndTurn>();
+	}
+}

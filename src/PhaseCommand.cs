@@ -1,0 +1,7 @@
+public class PhaseCommand : PhaseBase
+{
+	protected override void TransitionToNextPhase()
+	{
+		_game.TransitionToPhase<PhaseMove>();
+	}
+}

@@ -1,0 +1,7 @@
+public class PhaseLore : PhaseBase
+{
+	protected override void TransitionToNextPhase()
+	{
+		_game.TransitionToPhase<PhaseCommand>();
+	}
+}

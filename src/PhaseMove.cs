@@ -1,0 +1,7 @@
+public class PhaseMove : PhaseBase
+{
+	protected override void TransitionToNextPhase()
+	{
+		_game.TransitionToPhase<PhaseAttack>();
+	}
+}

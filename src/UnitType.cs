@@ -1,0 +1,11 @@
+public enum UnitType
+{
+	Daqan_Spearmen,
+	Daqan_Archers,
+	Daqan_Knights,
+	Daqan_RuneGolem,
+	Uthuk_Berserkers,
+	Uthuk_Beastmen,
+	Uthuk_FleshRippers,
+	Bandit_Marauders
+}

@@ -1,0 +1,19 @@
+// Stand-in for NGUI: a clickable button; isEnabled also switches its collider, which takes the clicks.
+using UnityEngine;
+
+public class UIButton : MonoBehaviour
+{
+	[SerializeField] bool _isEnabled = true;
+
+	public bool isEnabled
+	{
+		get { return _isEnabled && enabled; }
+		set
+		{
+			_isEnabled = value;
+			Collider col = GetComponent<Collider>();
+			if (col != null)
+				col.enabled = value;
+		}
+	}
+}

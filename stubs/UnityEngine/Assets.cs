@@ -1,0 +1,152 @@
+// Stand-in for the Unity engine: Resources and the asset types (text from files, art as blank placeholders).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
+		static readonly string[] _textExtensions = { ".txt", ".xml", ".bytes" };
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+		public static Object Load(string path, Type type)
+		{
+			string key = type.FullName + ":" + path;
+			if (_loaded.TryGetValue(key, out Object cached) && cached) return cached;
+			Object asset = Create(path, type);
+			if (asset != null) _loaded[key] = asset;
+			return asset;
+		}
+
+		static Object Create(string path, Type type)
+		{
+			string file = FindText(path);
+			if (file != null && type.IsAssignableFrom(typeof(TextAsset)))
+				return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+			if (type == typeof(TextAsset)) return null;
+			string name = Path.GetFileName(path);
+			if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+			{
+				var prefab = new GameObject(name, true);
+				if (typeof(Component).IsAssignableFrom(type) && type != typeof(Transform) && !type.IsAbstract) prefab.AddComponent(type);
+				return type == typeof(Object) || type == typeof(GameObject) ? prefab : prefab.GetComponent(type);
+			}
+			Object art;
+			try { art = type == typeof(Texture2D) ? new Texture2D(2, 2) : (Object)Activator.CreateInstance(type, true); }
+			catch (MissingMethodException) { return null; }
+			art.name = name;
+			return art;
+		}
+
+		static string FindText(string path)
+		{
+			string basePath = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+			foreach (string ext in _textExtensions)
+				if (File.Exists(basePath + ext)) return basePath + ext;
+			return null;
+		}
+
+		public static void UnloadAsset(Object asset)
+		{
+			foreach (var pair in new List<KeyValuePair<string, Object>>(_loaded))
+				if (ReferenceEquals(pair.Value, asset)) _loaded.Remove(pair.Key);
+		}
+		public static AsyncOperation UnloadUnusedAssets()
+		{
+			var op = new AsyncOperation();
+			Engine.CompleteNextFrame(op);
+			return op;
+		}
+		internal static void ResetState() { _loaded.Clear(); }
+	}
+
+	public class TextAsset : Object
+	{
+		readonly byte[] _bytes;
+		public TextAsset() : this(new byte[0]) { }
+		public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text ?? "")) { }
+		internal TextAsset(byte[] bytes) { _bytes = bytes; }
+		public string text
+		{
+			get
+			{
+				int skip = _bytes.Length >= 3 && _bytes[0] == 0xEF && _bytes[1] == 0xBB && _bytes[2] == 0xBF ? 3 : 0;
+				return Encoding.UTF8.GetString(_bytes, skip, _bytes.Length - skip);
+			}
+		}
+		public byte[] bytes { get { return _bytes; } }
+		public override string ToString() { return text; }
+	}
+
+	public class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+	}
+
+	public class Sprite : Object { }
+
+	public sealed class Shader : Object
+	{
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
+
+	public class Material : Object
+	{
+		readonly Dictionary<string, object> _props = new Dictionary<string, object>();
+
+		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source)
+		{
+			shader = source.shader;
+			name = source.name;
+			foreach (var p in source._props) _props[p.Key] = p.Value;
+		}
+		Material() { }
+		public Shader shader { get; set; }
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Texture mainTexture { get { return Get<Texture>("_MainTex", null); } set { _props["_MainTex"] = value; } }
+		public void SetColor(string name, Color value) { _props[name] = value; }
+		public Color GetColor(string name) { return Get(name, Color.white); }
+		public void SetFloat(string name, float value) { _props[name] = value; }
+		public float GetFloat(string name) { return Get(name, 0f); }
+		T Get<T>(string name, T fallback) { return _props.TryGetValue(name, out object v) && v is T t ? t : fallback; }
+	}
+
+	public sealed class Mesh : Object
+	{
+		public Vector3[] vertices { get; set; } = new Vector3[0];
+		public Vector2[] uv { get; set; } = new Vector2[0];
+		public int[] triangles { get; set; } = new int[0];
+		public int vertexCount { get { return vertices.Length; } }
+		public Color[] colors { get; set; } = new Color[0];
+		public Color32[] colors32
+		{
+			get { return Array.ConvertAll(colors, c => (Color32)c); }
+			set { colors = value == null ? new Color[0] : Array.ConvertAll(value, c => (Color)c); }
+		}
+		public Bounds bounds { get; set; }
+	}
+
+	public sealed class AudioClip : Object
+	{
+		public float length { get; set; }
+	}
+
+	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+	public sealed class AnimationClip : Object
+	{
+		public float length { get; set; } = 1f;
+		public WrapMode wrapMode { get; set; }
+	}
+}

@@ -1,0 +1,246 @@
+// Stand-in for the Unity engine: rendering, animation, particle, audio and collider components as plain data holders.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Camera : Behaviour
+	{
+		// The first enabled camera on an active object tagged MainCamera.
+		public static Camera main
+		{
+			get
+			{
+				foreach (GameObject go in Engine.Objects)
+					if (go.CompareTag("MainCamera") && go.activeInHierarchy)
+						foreach (Component c in go._components)
+							if (c is Camera cam && cam.enabled && !cam._destroyed) return cam;
+				return null;
+			}
+		}
+
+		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
+		public bool orthographic { get; set; }
+		public float orthographicSize { get; set; } = 5f;
+		public float aspect { get { return rect.height == 0 ? 1f : rect.width * Screen.width / (rect.height * Screen.height); } }
+
+		// A simple orthographic camera looking along its forward axis.
+		public Vector3 WorldToViewportPoint(Vector3 p)
+		{
+			Vector3 l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+			float h = orthographicSize, w = h * aspect;
+			return new Vector3(l.x / (2f * w) + 0.5f, l.y / (2f * h) + 0.5f, l.z);
+		}
+		public Vector3 ViewportToWorldPoint(Vector3 v)
+		{
+			float h = orthographicSize, w = h * aspect;
+			return transform.position + transform.rotation * new Vector3((v.x - 0.5f) * 2f * w, (v.y - 0.5f) * 2f * h, v.z);
+		}
+	}
+
+	public class Renderer : Component
+	{
+		Material[] _materials = new Material[0];
+		[NonSerialized] readonly HashSet<Material> _owned = new HashSet<Material>();
+		public bool enabled { get; set; } = true;
+		public Material sharedMaterial { get { return _materials.Length > 0 ? _materials[0] : null; } set { _materials = new[] { value }; } }
+		// Reading material(s) gives this renderer its own copies, as the engine does.
+		public Material material { get { return materials.FirstOrDefault(); } set { sharedMaterial = value; } }
+		public Material[] materials
+		{
+			get
+			{
+				for (int i = 0; i < _materials.Length; i++)
+					if (_materials[i] != null && !_owned.Contains(_materials[i])) _owned.Add(_materials[i] = new Material(_materials[i]));
+				return (Material[])_materials.Clone();
+			}
+			set { _materials = (Material[])value.Clone(); }
+		}
+		public Bounds bounds
+		{
+			get
+			{
+				MeshFilter mf = GetComponent<MeshFilter>();
+				Bounds b = mf != null && mf.sharedMesh != null ? mf.sharedMesh.bounds : new Bounds();
+				return new Bounds(transform.TransformPoint(b.center), Vector3.Scale(b.size, transform.lossyScale));
+			}
+		}
+	}
+
+	public class MeshRenderer : Renderer { }
+	public class SkinnedMeshRenderer : Renderer { }
+
+	public class MeshFilter : Component
+	{
+		public Mesh sharedMesh { get; set; }
+		public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(Size, transform.lossyScale)); } }
+		internal virtual Vector3 Size { get { return Vector3.one; } }
+	}
+	public class BoxCollider : Collider
+	{
+		public Vector3 size { get; set; } = Vector3.one;
+		internal override Vector3 Size { get { return size; } }
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point { get; set; }
+		public Collider collider { get; set; }
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+	}
+
+	public struct AnimatorStateInfo
+	{
+		internal int _hash;
+		internal float _time;
+		public float normalizedTime { get { return _time; } }
+		public float length { get { return 1f; } }
+		[Obsolete] public int nameHash { get { return _hash; } }
+		public bool IsName(string name) { return Animator.StringToHash(name) == _hash; }
+	}
+
+	// Plays named states of a one-second length; normalizedTime advances with game time and speed.
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<string, object> _params = new Dictionary<string, object>();
+		int _state;
+		float _stateTime;
+		public float speed { get; set; } = 1f;
+		public bool applyRootMotion { get; set; }
+
+		public static int StringToHash(string name) { unchecked { int h = (int)2166136261; foreach (char c in name) h = (h ^ c) * 16777619; return h; } }
+		public void Play(string stateName) { Play(StringToHash(stateName), -1, 0f); }
+		public void Play(int stateNameHash, int layer, float normalizedTime) { _state = stateNameHash; _stateTime = normalizedTime; }
+		public void SetTrigger(string name) { _params[name] = true; }
+		public void SetBool(string name, bool value) { _params[name] = value; }
+		public void SetFloat(string name, float value) { _params[name] = value; }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { _hash = _state, _time = _stateTime }; }
+		internal override void EngineTick(float dt) { _stateTime += dt * speed; }
+	}
+
+	public sealed class AnimationState
+	{
+		internal AnimationState(string name, AnimationClip clip) { this.name = name; this.clip = clip; }
+		public string name { get; private set; }
+		public AnimationClip clip { get; private set; }
+		public bool enabled { get; set; }
+		public float time { get; set; }
+		public float speed { get; set; } = 1f;
+		public float length { get { return clip.length; } }
+		public float normalizedTime { get { return time / length; } set { time = value * length; } }
+	}
+
+	// Legacy animation: clips by name; a playing state's time runs to its clip's length, unless the clip loops.
+	public class Animation : Behaviour
+	{
+		readonly List<AnimationState> _states = new List<AnimationState>();
+		public AnimationClip clip { get; set; }
+		public bool isPlaying { get { return _states.Any(s => s.enabled); } }
+		public AnimationState this[string name] { get { return _states.FirstOrDefault(s => s.name == name); } }
+		public void AddClip(AnimationClip c, string name) { _states.RemoveAll(s => s.name == name); _states.Add(new AnimationState(name, c)); }
+
+		public bool Play() { return clip != null && Play(clip.name); }
+		public bool Play(string name)
+		{
+			if (this[name] == null && clip != null && clip.name == name) AddClip(clip, name);
+			AnimationState s = this[name];
+			if (s == null) return false;
+			Stop();
+			s.enabled = true;
+			return true;
+		}
+		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
+		public void Stop() { foreach (AnimationState s in _states) { s.enabled = false; s.time = 0f; } }
+
+		internal override void EngineTick(float dt)
+		{
+			foreach (AnimationState s in _states.Where(s => s.enabled))
+			{
+				s.time += dt * s.speed;
+				if (s.clip.wrapMode != WrapMode.Loop && s.clip.wrapMode != WrapMode.PingPong && s.clip.wrapMode != WrapMode.ClampForever && s.time >= s.length)
+				{
+					s.enabled = false;
+					s.time = 0f;
+				}
+			}
+		}
+	}
+
+	// Plays on activation (playOnAwake) for its duration, or until stopped when looping;
+	// IsAlive turns false once it is stopped and the particles' lifetime has passed.
+	public class ParticleSystem : Component
+	{
+		public struct CollisionEvent
+		{
+			public Vector3 intersection { get; set; }
+			public Vector3 normal { get; set; }
+		}
+
+		[NonSerialized] float _time, _stoppedAt = -1f;
+		[NonSerialized] bool _playing, _paused, _wasActive;
+		public float duration { get; set; } = 5f;
+		public bool loop { get; set; } = true;
+		public bool playOnAwake { get; set; } = true;
+		public float startLifetime { get; set; } = 5f;
+		public int particleCount { get { return IsAlive(false) ? 1 : 0; } }
+		public int safeCollisionEventSize { get { return 0; } }
+		public bool isPlaying { get { return _playing && !_paused; } }
+		public bool isStopped { get { return !_playing && !_paused; } }
+
+		ParticleSystem[] Tree(bool withChildren) { return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this }; }
+		public void Play() { Play(true); }
+		public void Play(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) { if (!p._playing) p._time = 0f; p._playing = true; p._paused = false; } }
+		public void Stop() { Stop(true); }
+		public void Stop(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) p.Halt(); }
+		public void Pause() { Pause(true); }
+		public void Pause(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) p._paused = p._playing; }
+		public void Clear() { Clear(true); }
+		public void Clear(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) p._stoppedAt = -1f; }
+		public bool IsAlive() { return IsAlive(true); }
+		public bool IsAlive(bool withChildren)
+		{
+			return Tree(withChildren).Any(p => p._playing || p._stoppedAt >= 0f && Time.time - p._stoppedAt < p.startLifetime);
+		}
+		public int GetCollisionEvents(GameObject go, CollisionEvent[] events) { return 0; }
+
+		void Halt() { if (_playing || _paused) { _playing = _paused = false; _stoppedAt = Time.time; } }
+
+		internal override void Refresh()
+		{
+			bool active = !_destroyed && gameObject.activeInHierarchy;
+			if (active && !_wasActive && playOnAwake) Play(false);
+			if (!active && _wasActive) { _playing = _paused = false; _stoppedAt = -1f; }
+			_wasActive = active;
+		}
+
+		internal override void EngineTick(float dt)
+		{
+			if (!isPlaying) return;
+			_time += dt;
+			if (!loop && _time >= duration) Halt();
+		}
+	}
+
+	public class AudioSource : Behaviour
+	{
+		float _time;
+		bool _playing;
+		public AudioClip clip { get; set; }
+		public float volume { get; set; } = 1f;
+		public bool loop { get; set; }
+		public bool isPlaying { get { return _playing; } }
+		public void Play() { _playing = clip != null; _time = 0f; }
+		public void Stop() { _playing = false; }
+		internal override void EngineTick(float dt)
+		{
+			if (_playing && (_time += dt) >= clip.length && !loop) _playing = false;
+		}
+	}
+}

@@ -1,0 +1,24 @@
+// Stand-in for the Unity engine: the immediate-mode GUI's label call and Event.current.
+namespace UnityEngine
+{
+	public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7, Used = 12 }
+
+	// OnGUI runs once for each key or mouse-button change of the frame, then once to repaint.
+	public class Event
+	{
+		public static Event current { get; internal set; }
+		public EventType type { get; set; }
+		public KeyCode keyCode { get; set; }
+		public int button { get; set; }
+		public Vector2 mousePosition { get; set; }
+		public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
+		public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp; } }
+		public void Use() { type = EventType.Used; }
+	}
+
+	// Nothing is drawn.
+	public static class GUI
+	{
+		public static void Label(Rect position, string text) { }
+	}
+}
