@@ -12,11 +12,6 @@ public class MissionRewardUnitUnlock : MissionRewardBase
 		_descriptionKey = (string)xmlReward.Attribute("description");
 	}
 
-	public UnitType Unit
-	{
-		get { return _unit; }
-	}
-
 	public override string Description
 	{
 		get { return Localization.Get(_descriptionKey); }

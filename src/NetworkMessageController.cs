@@ -53,12 +53,14 @@ public class NetworkMessageController : MonoBehaviour
 	{
 		TNManager.AddHandler(kHeartbeatMessage, OnHeartbeatReceived);
 		TNManager.AddHandler(kGameOverMessage, OnGameOverReceived);
+		TNManager.AddHandler(kPhaseAdvanceMessage, OnPhaseAdvanceReceived);
 	}
 
 	private void OnDestroy()
 	{
 		TNManager.RemoveHandler(kHeartbeatMessage, OnHeartbeatReceived);
 		TNManager.RemoveHandler(kGameOverMessage, OnGameOverReceived);
+		TNManager.RemoveHandler(kPhaseAdvanceMessage, OnPhaseAdvanceReceived);
 
 		if (_instance == this)
 			_instance = null;
@@ -87,5 +89,14 @@ public class NetworkMessageController : MonoBehaviour
 
 		GameResult result = new GameResult((int)args[0], (GameResult.GameOverID)(int)args[1]);
 		PersistentGameObject.Instance.StartCoroutine(game.CoroutineEndGame(result));
+	}
+
+	private void OnPhaseAdvanceReceived(Player sender, object[] args)
+	{
+		// Between phases the old phase is already destroyed but still takes the message and keeps
+		// it for the next one, so only a missing phase is skipped.
+		GameController game = GameController.Instance;
+		if (game != null && !ReferenceEquals(game.CurrentPhase, null))
+			game.CurrentPhase.MoveOnForRemotePlayer();
 	}
 }

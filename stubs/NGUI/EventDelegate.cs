@@ -4,14 +4,16 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
 	Callback _callback;
-	MonoBehaviour _target;
-	string _methodName;
+	[SerializeField] MonoBehaviour _target;
+	[SerializeField] string _methodName;
 
+	public EventDelegate() { }
 	public EventDelegate(Callback call) { _callback = call; }
 	public EventDelegate(MonoBehaviour target, string methodName) { _target = target; _methodName = methodName; }
 
@@ -42,12 +44,5 @@ public class EventDelegate
 		// A copy, so that a callback may change the list.
 		foreach (EventDelegate del in list.ToArray())
 			del.Execute();
-	}
-
-	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
-	{
-		EventDelegate del = new EventDelegate(callback);
-		list.Add(del);
-		return del;
 	}
 }

@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class UISlider : MonoBehaviour
 {
-	public static UISlider current;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] float _value = 1f;
 
@@ -17,9 +16,7 @@ public class UISlider : MonoBehaviour
 			if (v == _value)
 				return;
 			_value = v;
-			current = this;
 			EventDelegate.Execute(onChange);
-			current = null;
 		}
 	}
 }

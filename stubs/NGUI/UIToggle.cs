@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class UIToggle : MonoBehaviour
 {
-	public static UIToggle current;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] bool _value;
 
@@ -16,9 +15,7 @@ public class UIToggle : MonoBehaviour
 			if (value == _value)
 				return;
 			_value = value;
-			current = this;
 			EventDelegate.Execute(onChange);
-			current = null;
 		}
 	}
 

@@ -9,8 +9,6 @@ namespace AnimationOrTween
 
 public abstract class UITweener : MonoBehaviour
 {
-	public static UITweener current;
-
 	public float duration = 1f;
 	public bool ignoreTimeScale = true;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
@@ -36,10 +34,7 @@ public abstract class UITweener : MonoBehaviour
 	void Finish()
 	{
 		enabled = false;
-		UITweener before = current;
-		current = this;
 		EventDelegate.Execute(onFinished);
-		current = before;
 	}
 
 	public void Sample(float factor, bool isFinished) { OnUpdate(Mathf.Clamp01(factor), isFinished); }

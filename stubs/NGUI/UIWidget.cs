@@ -22,7 +22,6 @@ public class UIWidget : MonoBehaviour
 
 	// Anchors all four sides to the target: the widget takes the target's position and, if it is a widget, its size.
 	public void SetAnchor(GameObject target) { _anchorTarget = target != null ? target.transform : null; }
-	public void SetAnchor(Transform target) { _anchorTarget = target; }
 	public void ResetAndUpdateAnchors() { UpdateAnchors(); }
 
 	public void UpdateAnchors()

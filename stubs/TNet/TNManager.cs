@@ -13,16 +13,8 @@ namespace TNet
 		public static bool isInChannel { get; internal set; }
 		public static Player player { get; internal set; }
 		public static int playerID { get { return player != null ? player.id : 0; } }
-		public static string playerName { get { return player != null ? player.name : ""; } }
 		// The other players in the channel (not the local one).
 		public static List<Player> players { get; } = new List<Player>();
-
-		public static Player GetPlayer(int id)
-		{
-			if (player != null && player.id == id)
-				return player;
-			return players.Find(p => p.id == id);
-		}
 
 		// Leaves quietly: OnNetworkDisconnect is sent only when the connection is lost (TNServerStandIn.Drop).
 		public static void Disconnect()

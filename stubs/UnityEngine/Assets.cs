@@ -11,7 +11,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
 		static readonly string[] _textExtensions = { ".txt", ".xml", ".bytes" };
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
+		public static Object Load(string path) => Load(path, typeof(Object));
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static Object Load(string path, Type type)
 		{
@@ -61,7 +61,7 @@ namespace UnityEngine
 			Engine.CompleteNextFrame(op);
 			return op;
 		}
-		internal static void ResetState() { _loaded.Clear(); }
+		internal static void ResetState() => _loaded.Clear();
 	}
 
 	public class TextAsset : Object
@@ -69,7 +69,7 @@ namespace UnityEngine
 		readonly byte[] _bytes;
 		public TextAsset() : this(new byte[0]) { }
 		public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text ?? "")) { }
-		internal TextAsset(byte[] bytes) { _bytes = bytes; }
+		internal TextAsset(byte[] bytes) => _bytes = bytes;
 		public string text
 		{
 			get
@@ -78,8 +78,8 @@ namespace UnityEngine
 				return Encoding.UTF8.GetString(_bytes, skip, _bytes.Length - skip);
 			}
 		}
-		public byte[] bytes { get { return _bytes; } }
-		public override string ToString() { return text; }
+		public byte[] bytes => _bytes;
+		public override string ToString() => text;
 	}
 
 	public class Texture : Object
@@ -104,7 +104,7 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> _props = new Dictionary<string, object>();
 
-		public Material(Shader shader) { this.shader = shader; }
+		public Material(Shader shader) => this.shader = shader;
 		public Material(Material source)
 		{
 			shader = source.shader;
@@ -115,11 +115,11 @@ namespace UnityEngine
 		public Shader shader { get; set; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return Get<Texture>("_MainTex", null); } set { _props["_MainTex"] = value; } }
-		public void SetColor(string name, Color value) { _props[name] = value; }
-		public Color GetColor(string name) { return Get(name, Color.white); }
-		public void SetFloat(string name, float value) { _props[name] = value; }
-		public float GetFloat(string name) { return Get(name, 0f); }
-		T Get<T>(string name, T fallback) { return _props.TryGetValue(name, out object v) && v is T t ? t : fallback; }
+		public void SetColor(string name, Color value) => _props[name] = value;
+		public Color GetColor(string name) => Get(name, Color.white);
+		public void SetFloat(string name, float value) => _props[name] = value;
+		public float GetFloat(string name) => Get(name, 0f);
+		T Get<T>(string name, T fallback) => _props.TryGetValue(name, out object v) && v is T t ? t : fallback;
 	}
 
 	public sealed class Mesh : Object
@@ -127,7 +127,7 @@ namespace UnityEngine
 		public Vector3[] vertices { get; set; } = new Vector3[0];
 		public Vector2[] uv { get; set; } = new Vector2[0];
 		public int[] triangles { get; set; } = new int[0];
-		public int vertexCount { get { return vertices.Length; } }
+		public int vertexCount => vertices.Length;
 		public Color[] colors { get; set; } = new Color[0];
 		public Color32[] colors32
 		{

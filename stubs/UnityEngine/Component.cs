@@ -10,32 +10,32 @@ namespace UnityEngine
 	{
 		internal GameObject _gameObject;
 
-		public GameObject gameObject { get { return _gameObject; } }
-		public Transform transform { get { return _gameObject.transform; } }
+		public GameObject gameObject => _gameObject;
+		public Transform transform => _gameObject.transform;
 		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
-		public bool CompareTag(string t) { return _gameObject.CompareTag(t); }
+		public bool CompareTag(string t) => _gameObject.CompareTag(t);
 
-		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
+		public Component GetComponent(Type type) => _gameObject.GetComponent(type);
+		public T GetComponent<T>() => _gameObject.GetComponent<T>();
+		public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
+		public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>();
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
+		public T GetComponentInParent<T>() => _gameObject.GetComponentInParent<T>();
 
-		public void SendMessage(string methodName, SendMessageOptions options) { _gameObject.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _gameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { _gameObject.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _gameObject.BroadcastMessage(methodName, parameter, options); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { _gameObject.SendMessageUpwards(methodName, options); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _gameObject.SendMessageUpwards(methodName, value, options); }
+		public void SendMessage(string methodName, SendMessageOptions options) => _gameObject.SendMessage(methodName, options);
+		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _gameObject.SendMessage(methodName, value, options);
+		public void BroadcastMessage(string methodName, SendMessageOptions options) => _gameObject.BroadcastMessage(methodName, options);
+		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _gameObject.BroadcastMessage(methodName, parameter, options);
+		public void SendMessageUpwards(string methodName, SendMessageOptions options) => _gameObject.SendMessageUpwards(methodName, options);
+		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _gameObject.SendMessageUpwards(methodName, value, options);
 
 		// The obsolete shortcuts of the old engine API.
-		[Obsolete] public Collider collider { get { return GetComponent<Collider>(); } }
-		[Obsolete] public Camera camera { get { return GetComponent<Camera>(); } }
-		[Obsolete] public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		[Obsolete] public Animation animation { get { return GetComponent<Animation>(); } }
-		[Obsolete] public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		[Obsolete] public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		[Obsolete] public Collider collider => GetComponent<Collider>();
+		[Obsolete] public Camera camera => GetComponent<Camera>();
+		[Obsolete] public Renderer renderer => GetComponent<Renderer>();
+		[Obsolete] public Animation animation => GetComponent<Animation>();
+		[Obsolete] public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
+		[Obsolete] public AudioSource audio => GetComponent<AudioSource>();
 
 		// Per-frame work of the engine's own components (animation clocks, particle lifetimes).
 		internal virtual void EngineTick(float dt) { }
@@ -54,7 +54,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		internal bool _enabled = true, _awoken, _live, _started;
+		internal bool _enabled = true, _awoken, _live, _startCalled;
 
 		public bool enabled { get { return _enabled; } set { if (_enabled == value) return; _enabled = value; Refresh(); } }
 
@@ -94,8 +94,8 @@ namespace UnityEngine
 		internal readonly List<Coroutine> _coroutines = new List<Coroutine>();
 		internal Action[] _frameCalls;
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Launch(routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) => Launch(routine, null);
+		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			if (!CanRun()) return null;
@@ -137,7 +137,7 @@ namespace UnityEngine
 	public sealed class WaitForSeconds : YieldInstruction
 	{
 		internal readonly float _seconds;
-		public WaitForSeconds(float seconds) { _seconds = seconds; }
+		public WaitForSeconds(float seconds) => _seconds = seconds;
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
@@ -145,7 +145,7 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool _done;
-		public bool isDone { get { return _done; } }
+		public bool isDone => _done;
 	}
 
 	public sealed class Coroutine : YieldInstruction

@@ -23,7 +23,7 @@ namespace UnityEngine
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
-		public float aspect { get { return rect.height == 0 ? 1f : rect.width * Screen.width / (rect.height * Screen.height); } }
+		public float aspect => rect.height == 0 ? 1f : rect.width * Screen.width / (rect.height * Screen.height);
 
 		// A simple orthographic camera looking along its forward axis.
 		public Vector3 WorldToViewportPoint(Vector3 p)
@@ -80,30 +80,30 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(Size, transform.lossyScale)); } }
-		internal virtual Vector3 Size { get { return Vector3.one; } }
+		public Bounds bounds => new Bounds(transform.position, Vector3.Scale(Size, transform.lossyScale));
+		internal virtual Vector3 Size => Vector3.one;
 	}
 	public class BoxCollider : Collider
 	{
 		public Vector3 size { get; set; } = Vector3.one;
-		internal override Vector3 Size { get { return size; } }
+		internal override Vector3 Size => size;
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
 		public Collider collider { get; set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public Transform transform => collider != null ? collider.transform : null;
 	}
 
 	public struct AnimatorStateInfo
 	{
 		internal int _hash;
 		internal float _time;
-		public float normalizedTime { get { return _time; } }
-		public float length { get { return 1f; } }
-		[Obsolete] public int nameHash { get { return _hash; } }
-		public bool IsName(string name) { return Animator.StringToHash(name) == _hash; }
+		public float normalizedTime => _time;
+		public float length => 1f;
+		[Obsolete] public int nameHash => _hash;
+		public bool IsName(string name) => Animator.StringToHash(name) == _hash;
 	}
 
 	// Plays named states of a one-second length; normalizedTime advances with game time and speed.
@@ -116,13 +116,13 @@ namespace UnityEngine
 		public bool applyRootMotion { get; set; }
 
 		public static int StringToHash(string name) { unchecked { int h = (int)2166136261; foreach (char c in name) h = (h ^ c) * 16777619; return h; } }
-		public void Play(string stateName) { Play(StringToHash(stateName), -1, 0f); }
+		public void Play(string stateName) => Play(StringToHash(stateName), -1, 0f);
 		public void Play(int stateNameHash, int layer, float normalizedTime) { _state = stateNameHash; _stateTime = normalizedTime; }
-		public void SetTrigger(string name) { _params[name] = true; }
-		public void SetBool(string name, bool value) { _params[name] = value; }
-		public void SetFloat(string name, float value) { _params[name] = value; }
+		public void SetTrigger(string name) => _params[name] = true;
+		public void SetBool(string name, bool value) => _params[name] = value;
+		public void SetFloat(string name, float value) => _params[name] = value;
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { _hash = _state, _time = _stateTime }; }
-		internal override void EngineTick(float dt) { _stateTime += dt * speed; }
+		internal override void EngineTick(float dt) => _stateTime += dt * speed;
 	}
 
 	public sealed class AnimationState
@@ -133,7 +133,7 @@ namespace UnityEngine
 		public bool enabled { get; set; }
 		public float time { get; set; }
 		public float speed { get; set; } = 1f;
-		public float length { get { return clip.length; } }
+		public float length => clip.length;
 		public float normalizedTime { get { return time / length; } set { time = value * length; } }
 	}
 
@@ -142,14 +142,21 @@ namespace UnityEngine
 	{
 		readonly List<AnimationState> _states = new List<AnimationState>();
 		public AnimationClip clip { get; set; }
-		public bool isPlaying { get { return _states.Any(s => s.enabled); } }
-		public AnimationState this[string name] { get { return _states.FirstOrDefault(s => s.name == name); } }
+		public bool isPlaying => _states.Any(s => s.enabled);
+		// The default clip has its state too, under its name.
+		public AnimationState this[string name]
+		{
+			get
+			{
+				if (clip != null && clip.name == name && !_states.Any(s => s.name == name)) AddClip(clip, name);
+				return _states.FirstOrDefault(s => s.name == name);
+			}
+		}
 		public void AddClip(AnimationClip c, string name) { _states.RemoveAll(s => s.name == name); _states.Add(new AnimationState(name, c)); }
 
-		public bool Play() { return clip != null && Play(clip.name); }
+		public bool Play() => clip != null && Play(clip.name);
 		public bool Play(string name)
 		{
-			if (this[name] == null && clip != null && clip.name == name) AddClip(clip, name);
 			AnimationState s = this[name];
 			if (s == null) return false;
 			Stop();
@@ -189,26 +196,40 @@ namespace UnityEngine
 		public bool loop { get; set; } = true;
 		public bool playOnAwake { get; set; } = true;
 		public float startLifetime { get; set; } = 5f;
-		public int particleCount { get { return IsAlive(false) ? 1 : 0; } }
-		public int safeCollisionEventSize { get { return 0; } }
-		public bool isPlaying { get { return _playing && !_paused; } }
-		public bool isStopped { get { return !_playing && !_paused; } }
+		public int particleCount => IsAlive(false) ? 1 : 0;
+		public int safeCollisionEventSize => _collisions.Count;
+		public bool isPlaying => _playing && !_paused;
+		public bool isStopped => !_playing && !_paused;
 
 		ParticleSystem[] Tree(bool withChildren) { return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this }; }
-		public void Play() { Play(true); }
+		public void Play() => Play(true);
 		public void Play(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) { if (!p._playing) p._time = 0f; p._playing = true; p._paused = false; } }
-		public void Stop() { Stop(true); }
+		public void Stop() => Stop(true);
 		public void Stop(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) p.Halt(); }
-		public void Pause() { Pause(true); }
+		public void Pause() => Pause(true);
 		public void Pause(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) p._paused = p._playing; }
-		public void Clear() { Clear(true); }
+		public void Clear() => Clear(true);
 		public void Clear(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) p._stoppedAt = -1f; }
-		public bool IsAlive() { return IsAlive(true); }
+		public bool IsAlive() => IsAlive(true);
 		public bool IsAlive(bool withChildren)
 		{
 			return Tree(withChildren).Any(p => p._playing || p._stoppedAt >= 0f && Time.time - p._stoppedAt < p.startLifetime);
 		}
-		public int GetCollisionEvents(GameObject go, CollisionEvent[] events) { return 0; }
+		[NonSerialized] readonly List<CollisionEvent> _collisions = new List<CollisionEvent>();
+		public int GetCollisionEvents(GameObject go, CollisionEvent[] events)
+		{
+			int n = Math.Min(events.Length, _collisions.Count);
+			_collisions.CopyTo(0, events, 0, n);
+			return n;
+		}
+		// Stand-in only: the particles hit other at that point; both objects get OnParticleCollision, as from the engine's physics.
+		public void Collide(GameObject other, Vector3 intersection)
+		{
+			_collisions.Add(new CollisionEvent { intersection = intersection });
+			gameObject.SendMessage("OnParticleCollision", other, SendMessageOptions.DontRequireReceiver);
+			other.SendMessage("OnParticleCollision", gameObject, SendMessageOptions.DontRequireReceiver);
+			_collisions.Clear();
+		}
 
 		void Halt() { if (_playing || _paused) { _playing = _paused = false; _stoppedAt = Time.time; } }
 
@@ -235,9 +256,9 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool isPlaying { get { return _playing; } }
+		public bool isPlaying => _playing;
 		public void Play() { _playing = clip != null; _time = 0f; }
-		public void Stop() { _playing = false; }
+		public void Stop() => _playing = false;
 		internal override void EngineTick(float dt)
 		{
 			if (_playing && (_time += dt) >= clip.length && !loop) _playing = false;

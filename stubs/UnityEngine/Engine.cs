@@ -14,7 +14,7 @@ namespace UnityEngine
 		public const float kStepSeconds = 0.05f;
 
 		// Stand-in only: runs one frame.
-		public static void Step() { Engine.Step(); }
+		public static void Step() => Engine.Step();
 
 		// Stand-in only: runs the given number of frames.
 		public static void Run(int frames) { for (int i = 0; i < frames; i++) Engine.Step(); }
@@ -30,8 +30,9 @@ namespace UnityEngine
 			return done();
 		}
 
-		// Stand-in only: destroys every object and clears time, input, scenes, PlayerPrefs in memory and the engine's statics.
-		public static void Reset() { Engine.Reset(); }
+		// Stand-in only: destroys every object; clears time, input, pending loads, the loaded scene name, PlayerPrefs in memory
+		// (read back from the file on next use) and the engine's statics. Registered scene builders stay.
+		public static void Reset() => Engine.Reset();
 	}
 
 	// Stand-in only: the scene builders that Application.LoadLevel runs.
@@ -55,10 +56,10 @@ namespace UnityEngine
 		static string _pendingLevel;
 		static AsyncOperation _pendingLevelOp;
 
-		internal static string PendingLevel { get { return _pendingLevel; } }
+		internal static string PendingLevel => _pendingLevel;
 
-		internal static void QueueDestroy(Object o, float when) { _destroys.Add(new KeyValuePair<Object, float>(o, when)); }
-		internal static void CompleteNextFrame(AsyncOperation op) { _pendingOps.Add(op); }
+		internal static void QueueDestroy(Object o, float when) => _destroys.Add(new KeyValuePair<Object, float>(o, when));
+		internal static void CompleteNextFrame(AsyncOperation op) => _pendingOps.Add(op);
 
 		static readonly List<KeyValuePair<string, AsyncOperation>> _additive = new List<KeyValuePair<string, AsyncOperation>>();
 		internal static AsyncOperation QueueAdditive(string name)
@@ -83,19 +84,20 @@ namespace UnityEngine
 			_pendingOps.Clear();
 
 			foreach (MonoBehaviour b in LiveBehaviours())
-				if (!b._started && b._live) { b._started = true; Messages.Call(b, "Start"); }
+				if (!b._startCalled && b._live) { b._startCalled = true; Messages.Call(b, "Start"); }
 			foreach (GameObject go in Objects.ToArray())
 				if (go.activeInHierarchy)
 					foreach (Component c in go._components.ToArray())
 					{
-						if (c is MonoBehaviour mb) { if (mb._started && mb._live) Messages.Frame(mb, 0); }
+						if (c is MonoBehaviour mb) { if (mb._startCalled && mb._live) Messages.Frame(mb, 0); }
 						else if (!c._destroyed && go._activeSelf && (!(c is Behaviour eb) || eb._live)) c.EngineTick(Time.deltaTime);
 					}
 			foreach (Coroutine co in Coroutines.ToArray())
 				if (co.ReadyInFrame()) co.Advance();
 			foreach (MonoBehaviour b in LiveBehaviours())
-				if (b._started && b._live) Messages.Frame(b, 1);
+				if (b._startCalled && b._live) Messages.Frame(b, 1);
 			List<MonoBehaviour> guis = LiveBehaviours().FindAll(b => Messages.FrameCalls(b)[2] != null);
+			GUI.Labels.Clear();
 			if (guis.Count > 0)
 				foreach (Event e in Input.FrameEvents())
 					foreach (MonoBehaviour b in guis)
@@ -161,6 +163,7 @@ namespace UnityEngine
 			PlayerPrefs.ResetState();
 			Screen.ResetState();
 			Random.InitState(0);
+			GUI.Labels.Clear();
 			Resources.ResetState();
 		}
 
@@ -209,7 +212,7 @@ namespace UnityEngine
 			catch (Exception e) { Debug.LogException(e); }
 		}
 
-		static MethodInfo Lifecycle(Type t, string name) { return Find(t, name).FirstOrDefault(x => x.GetParameters().Length == 0); }
+		static MethodInfo Lifecycle(Type t, string name) => Find(t, name).FirstOrDefault(x => x.GetParameters().Length == 0);
 
 		// Lifecycle call: a parameterless method; one returning IEnumerator runs as a coroutine.
 		internal static void Call(Component target, string name)

@@ -1,4 +1,6 @@
 // Stand-in for the Unity engine: the immediate-mode GUI's label call and Event.current.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7, Used = 12 }
@@ -11,14 +13,15 @@ namespace UnityEngine
 		public KeyCode keyCode { get; set; }
 		public int button { get; set; }
 		public Vector2 mousePosition { get; set; }
-		public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
-		public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp; } }
-		public void Use() { type = EventType.Used; }
+		public bool isKey => type == EventType.KeyDown || type == EventType.KeyUp;
+		public void Use() => type = EventType.Used;
 	}
 
 	// Nothing is drawn.
 	public static class GUI
 	{
-		public static void Label(Rect position, string text) { }
+		// Stand-in only: the texts GUI.Label drew in the last frame's repaint.
+		public static readonly List<string> Labels = new List<string>();
+		public static void Label(Rect position, string text) { if (Event.current == null || Event.current.type == EventType.Repaint) Labels.Add(text); }
 	}
 }

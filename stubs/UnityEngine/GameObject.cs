@@ -25,11 +25,11 @@ namespace UnityEngine
 			if (!isAsset) Engine.Objects.Add(this);
 		}
 
-		public Transform transform { get { return (Transform)_components[0]; } }
-		public GameObject gameObject { get { return this; } }
+		public Transform transform => (Transform)_components[0];
+		public GameObject gameObject => this;
 		public string tag { get { return _tag; } set { _tag = value ?? "Untagged"; } }
-		public bool CompareTag(string t) { return _tag == t; }
-		public bool activeSelf { get { return _activeSelf; } }
+		public bool CompareTag(string t) => _tag == t;
+		public bool activeSelf => _activeSelf;
 		public bool activeInHierarchy
 		{
 			get
@@ -74,11 +74,11 @@ namespace UnityEngine
 			foreach (Component c in _components) if (type.IsInstanceOfType(c) && !c._destroyed) return c;
 			return null;
 		}
-		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component[] GetComponents(Type type) { return _components.Where(c => type.IsInstanceOfType(c) && !c._destroyed).ToArray(); }
-		public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
+		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+		public Component[] GetComponents(Type type) => _components.Where(c => type.IsInstanceOfType(c) && !c._destroyed).ToArray();
+		public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
 
-		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
+		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>(false).FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			return transform.SelfAndDescendants().Where(t => includeInactive || t.gameObject.activeInHierarchy)
@@ -102,21 +102,21 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindGameObjectWithTag(string tag) { return Engine.Objects.FirstOrDefault(g => g._tag == tag && g.activeInHierarchy); }
+		public static GameObject FindGameObjectWithTag(string tag) => Engine.Objects.FirstOrDefault(g => g._tag == tag && g.activeInHierarchy);
 
 
 		// Messages reach public and private methods of the scripts on active objects, with or without the one argument.
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			Messages.Deliver(new[] { this }, methodName, value, options);
 		}
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			Messages.Deliver(transform.SelfAndDescendants().Select(t => t.gameObject).ToArray(), methodName, parameter, options);
 		}
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
+		public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			var list = new List<GameObject>();

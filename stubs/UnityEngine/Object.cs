@@ -19,29 +19,29 @@ namespace UnityEngine
 			get { return this is Component c && c._gameObject != null ? c._gameObject.name : _name; }
 			set { if (this is Component c && c._gameObject != null) c._gameObject.name = value; else _name = value ?? ""; }
 		}
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+		public override string ToString() => name + " (" + GetType().FullName + ")";
 
-		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o._destroyed; }
-		public static implicit operator bool(Object o) { return !IsNull(o); }
+		static bool IsNull(Object o) => ReferenceEquals(o, null) || o._destroyed;
+		public static implicit operator bool(Object o) => !IsNull(o);
 		public static bool operator ==(Object a, Object b)
 		{
 			bool an = IsNull(a), bn = IsNull(b);
 			return an || bn ? an && bn : ReferenceEquals(a, b);
 		}
-		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override bool Equals(object o) { return o is Object ob ? this == ob : o == null && IsNull(this); }
-		public override int GetHashCode() { return _id; }
+		public static bool operator !=(Object a, Object b) => !(a == b);
+		public override bool Equals(object o) => o is Object ob ? this == ob : o == null && IsNull(this);
+		public override int GetHashCode() => _id;
 
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
+		public static void Destroy(Object obj) => Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t)
 		{
 			if (IsNull(obj)) return;
 			Engine.QueueDestroy(obj, Time.time + t);
 		}
-		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
+		public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
 		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { if (!IsNull(obj)) obj.DestroyNow(); }
 
-		internal virtual void DestroyNow() { _destroyed = true; }
+		internal virtual void DestroyNow() => _destroyed = true;
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -51,8 +51,8 @@ namespace UnityEngine
 
 		// A GameObject (or a component's GameObject) is cloned with its children, its components' serialized fields
 		// copied and references inside the cloned tree pointing at the clones; Awake/OnEnable run once it is built.
-		public static Object Instantiate(Object original) { return Clone(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
+		public static Object Instantiate(Object original) => Clone(original, null, null);
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
 
 		static Object Clone(Object original, Vector3? pos, Quaternion? rot)
@@ -76,7 +76,7 @@ namespace UnityEngine
 			return map[original];
 		}
 
-		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 		public static Object[] FindObjectsOfType(Type type)

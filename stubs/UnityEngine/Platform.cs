@@ -37,27 +37,30 @@ namespace UnityEngine
 		public TouchPhase phase { get; set; }
 	}
 
-	// Keys go down and up only through the stand-in calls; there are no touches.
+	// Keys and touches come only from the stand-in calls.
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> _held = new HashSet<KeyCode>(), _down = new HashSet<KeyCode>(), _up = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> _pendingDown = new HashSet<KeyCode>(), _pendingUp = new HashSet<KeyCode>();
 		static Vector3 _mouse;
 
-		public static bool GetKey(KeyCode key) { return _held.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return _down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return _up.Contains(key); }
-		public static bool anyKeyDown { get { return _down.Count > 0; } }
-		public static Vector3 mousePosition { get { return _mouse; } }
-		public static int touchCount { get { return 0; } }
-		public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException(nameof(index), "Index out of bounds."); }
+		public static bool GetKey(KeyCode key) => _held.Contains(key);
+		public static bool GetKeyDown(KeyCode key) => _down.Contains(key);
+		public static bool GetKeyUp(KeyCode key) => _up.Contains(key);
+		public static bool anyKeyDown => _down.Count > 0;
+		public static Vector3 mousePosition => _mouse;
+		public static int touchCount => _touches.Count;
+		public static Touch GetTouch(int index) => _touches[index];
+		static readonly List<Touch> _touches = new List<Touch>(), _pendingTouches = new List<Touch>();
 
 		// Stand-in only: the key goes down at the next frame (GetKeyDown true during that frame) and stays held.
-		public static void PressKey(KeyCode key) { _pendingDown.Add(key); }
+		public static void PressKey(KeyCode key) => _pendingDown.Add(key);
 		// Stand-in only: the key goes up at the next frame (GetKeyUp true during that frame).
-		public static void ReleaseKey(KeyCode key) { _pendingUp.Add(key); }
+		public static void ReleaseKey(KeyCode key) => _pendingUp.Add(key);
+		// Stand-in only: the touch is seen during the next frame only.
+		public static void AddTouch(Touch touch) => _pendingTouches.Add(touch);
 		// Stand-in only: sets the pointer position in screen pixels.
-		public static void SetMousePosition(Vector3 position) { _mouse = position; }
+		public static void SetMousePosition(Vector3 position) => _mouse = position;
 
 		internal static void BeginFrame()
 		{
@@ -65,8 +68,10 @@ namespace UnityEngine
 			foreach (KeyCode k in _pendingUp) if (_held.Remove(k)) _up.Add(k);
 			_pendingDown.Clear();
 			_pendingUp.Clear();
+			_touches.AddRange(_pendingTouches);
+			_pendingTouches.Clear();
 		}
-		internal static void EndFrame() { _down.Clear(); _up.Clear(); }
+		internal static void EndFrame() { _down.Clear(); _up.Clear(); _touches.Clear(); }
 
 		// This frame's key and mouse-button events, as OnGUI sees them before the repaint.
 		internal static List<Event> FrameEvents()
@@ -84,7 +89,7 @@ namespace UnityEngine
 		}
 		internal static void ResetState()
 		{
-			_held.Clear(); _down.Clear(); _up.Clear(); _pendingDown.Clear(); _pendingUp.Clear();
+			_held.Clear(); _down.Clear(); _up.Clear(); _pendingDown.Clear(); _pendingUp.Clear(); _touches.Clear(); _pendingTouches.Clear();
 			_mouse = Vector3.zero;
 		}
 	}
@@ -94,7 +99,7 @@ namespace UnityEngine
 		public int width { get; set; }
 		public int height { get; set; }
 		public int refreshRate { get; set; }
-		public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
+		public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
 	}
 
 	public static class Screen
@@ -111,7 +116,7 @@ namespace UnityEngine
 		public static int height { get; private set; } = 720;
 		public static bool fullScreen { get; set; }
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-		public static Resolution[] resolutions { get { return (Resolution[])_resolutions.Clone(); } }
+		public static Resolution[] resolutions => (Resolution[])_resolutions.Clone();
 		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 		internal static void ResetState() { width = 1280; height = 720; fullScreen = false; sleepTimeout = SleepTimeout.SystemSetting; }
@@ -127,7 +132,7 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, object> _prefs;
-		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+		static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
 		static Dictionary<string, object> Prefs
 		{
 			get
@@ -144,22 +149,22 @@ namespace UnityEngine
 			}
 		}
 
-		public static void SetInt(string key, int value) { Prefs[key] = value; }
-		public static void SetFloat(string key, float value) { Prefs[key] = value; }
-		public static void SetString(string key, string value) { Prefs[key] = value ?? ""; }
-		public static int GetInt(string key, int defaultValue = 0) { return Prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { return Prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { Prefs.Remove(key); }
-		public static void DeleteAll() { Prefs.Clear(); }
+		public static void SetInt(string key, int value) => Prefs[key] = value;
+		public static void SetFloat(string key, float value) => Prefs[key] = value;
+		public static void SetString(string key, string value) => Prefs[key] = value ?? "";
+		public static int GetInt(string key, int defaultValue = 0) => Prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+		public static float GetFloat(string key, float defaultValue = 0f) => Prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+		public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+		public static bool HasKey(string key) => Prefs.ContainsKey(key);
+		public static void DeleteKey(string key) => Prefs.Remove(key);
+		public static void DeleteAll() => Prefs.Clear();
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
 			var data = Prefs.ToDictionary(p => p.Key, p => (p.Value is int ? "i:" : p.Value is float ? "f:" : "s:") + Convert.ToString(p.Value, CultureInfo.InvariantCulture));
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(data));
 		}
-		internal static void ResetState() { _prefs = null; }
+		internal static void ResetState() => _prefs = null;
 	}
 
 	public enum RuntimePlatform { WindowsPlayer = 2, Android = 11, LinuxPlayer = 13 }
@@ -176,29 +181,29 @@ namespace UnityEngine
 				return string.IsNullOrEmpty(env) ? Path.Combine(Path.GetTempPath(), "HexBoardGame") : env;
 			}
 		}
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static string loadedLevelName { get { return _loadedLevelName; } }
-		public static bool isLoadingLevel { get { return Engine.PendingLevel != null; } }
+		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+		public static string loadedLevelName => _loadedLevelName;
+		public static bool isLoadingLevel => Engine.PendingLevel != null;
 
 		// At the end of the frame: every root object not kept by DontDestroyOnLoad is destroyed, then the scene's builder runs.
-		public static void LoadLevel(string name) { Engine.QueueLevel(name); }
-		public static AsyncOperation LoadLevelAsync(string name) { return Engine.QueueLevel(name); }
+		public static void LoadLevel(string name) => Engine.QueueLevel(name);
+		public static AsyncOperation LoadLevelAsync(string name) => Engine.QueueLevel(name);
 		// At the end of the frame the scene's builder runs, over the current scene.
-		public static void LoadLevelAdditive(string name) { Engine.QueueAdditive(name); }
+		public static void LoadLevelAdditive(string name) => Engine.QueueAdditive(name);
 
 		// Stand-in only: every URL passed to OpenURL, in order.
 		public static readonly List<string> OpenedURLs = new List<string>();
 		public static void OpenURL(string url) { OpenedURLs.Add(url); Debug.Log("OpenURL: " + url); }
-		public static void Quit() { Debug.Log("Application.Quit"); }
+		public static void Quit() => Debug.Log("Application.Quit");
 
 		internal static void ResetState() { _loadedLevelName = ""; OpenedURLs.Clear(); }
 	}
 
 	public static class Debug
 	{
-		public static void Log(object message) { Console.WriteLine(message ?? "Null"); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + (message ?? "Null")); }
-		public static void LogError(object message) { Console.Error.WriteLine("Error: " + (message ?? "Null")); }
-		public static void LogException(Exception e) { Console.Error.WriteLine("Exception: " + e); }
+		public static void Log(object message) => Console.WriteLine(message ?? "Null");
+		public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + (message ?? "Null"));
+		public static void LogError(object message) => Console.Error.WriteLine("Error: " + (message ?? "Null"));
+		public static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
 	}
 }

@@ -17,11 +17,11 @@ namespace UnityEngine
 
 		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
 		public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
-		public int childCount { get { return _children.Count; } }
-		public Transform GetChild(int index) { return _children[index]; }
-		public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
+		public int childCount => _children.Count;
+		public Transform GetChild(int index) => _children[index];
+		public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
 
-		public void SetParent(Transform p) { SetParent(p, true); }
+		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == _parent) return;
@@ -42,7 +42,7 @@ namespace UnityEngine
 			hasChanged = true;
 			if (wasActive != gameObject.activeInHierarchy) gameObject.RefreshTree();
 		}
-		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
+		static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
 		internal void Detach()
 		{
@@ -71,13 +71,13 @@ namespace UnityEngine
 			foreach (Transform c in _children.ToArray())
 				foreach (Transform d in c.SelfAndDescendants()) yield return d;
 		}
-		internal string Path() { return _parent == null ? name : _parent.Path() + "/" + name; }
+		internal string Path() => _parent == null ? name : _parent.Path() + "/" + name;
 
 		public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; hasChanged = true; } }
 		public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; hasChanged = true; } }
 		public Vector3 localScale { get { return _localScale; } set { _localScale = value; hasChanged = true; } }
 		public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 lossyScale { get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); } }
+		public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
 
 		public Vector3 position
 		{
@@ -91,29 +91,29 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
+		public Vector3 forward => rotation * Vector3.forward;
+		public Vector3 right => rotation * Vector3.right;
+		public Vector3 up => rotation * Vector3.up;
 
-		public Vector3 TransformPoint(Vector3 p) { return rotation * Vector3.Scale(lossyScale, p) + position; }
+		public Vector3 TransformPoint(Vector3 p) => rotation * Vector3.Scale(lossyScale, p) + position;
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 local = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
 			return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
 		}
 
-		public void Translate(Vector3 t) { Translate(t, Space.Self); }
-		public void Translate(Vector3 t, Space relativeTo) { position += relativeTo == Space.World ? t : rotation * t; }
+		public void Translate(Vector3 t) => Translate(t, Space.Self);
+		public void Translate(Vector3 t, Space relativeTo) => position += relativeTo == Space.World ? t : rotation * t;
 
-		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
+		public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
 		public void Rotate(Vector3 euler, Space relativeTo)
 		{
 			Quaternion q = Quaternion.Euler(euler);
 			if (relativeTo == Space.Self) localRotation = _localRotation * q;
 			else rotation = q * rotation;
 		}
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
+		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
 			Vector3 d = worldPosition - position;

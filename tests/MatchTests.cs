@@ -1,0 +1,135 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using static TestGame;
+
+public class MatchTests
+{
+	/// <summary>The result art that the dialog shows: victory, loss or draw.</summary>
+	private static string ShownResult()
+	{
+		Assert.True(FrameDriver.RunUntil(() => Shows("DialogResult"), 2000));
+		return Find<GameUIResultDialog>().TexResultText.mainTexture.name;
+	}
+
+	[Fact]
+	public void HoldTheLinePlaysToItsResultAndReturnsToMainMenu()
+	{
+		StartMission("OnHoldLineClick");
+		Assert.True(Host.Play());
+		Assert.True(GameController.Instance.IsGameOver);
+		Assert.Equal("The line held for three rounds.", Find<GameUIResultDialog>().LblReason.text);
+
+		Step("GameUIResultDialog.OnReturnMainMenu");
+		Assert.Equal(LevelLoader.kSceneMainMenu, Application.loadedLevelName);
+		Assert.Equal(MainMenuController.TitleScreenMenu.UthukMission, MainMenuController.StartingMenu);
+	}
+
+	[Fact]
+	public void PhasesRunInOrderAndTheTurnPassesToTheOtherPlayer()
+	{
+		GameController game = StartMission("OnHoldLineClick");
+		List<string> phases = new List<string>();
+		game.PhaseBegan += phase => phases.Add(phase.GetType().Name);
+		PlayerController first = game.CurrentPlayer;
+
+		TapUntilPhase<PhaseEndTurn>();
+		WaitForPhase<PhaseLore>();
+
+		Assert.Equal(new[] { "PhaseLore", "PhaseCommand", "PhaseMove", "PhaseAttack", "PhaseEndTurn", "PhaseLore" }, phases);
+		Assert.Equal(1, game.TurnCount);
+		Assert.Same(game.GetEnemyToPlayer(first), game.CurrentPlayer);
+	}
+
+	[Fact]
+	public void AnAIPlayersPhasesMoveOnWithoutTaps()
+	{
+		GameController game = StartMission("OnHoldLineClick");
+		TapUntilPhase<PhaseEndTurn>();
+		WaitForPhase<PhaseLore>();
+		Assert.True(game.CurrentPlayer.IsAI);
+		Assert.False(InteractionManager.Instance.GetInputEnabled());
+
+		Assert.True(FrameDriver.RunUntil(() => game.TurnCount == 2, 2000));
+		Assert.False(game.CurrentPlayer.IsAI);
+		Assert.True(InteractionManager.Instance.GetInputEnabled());
+	}
+
+	[Fact]
+	public void RoundLimitWinsForItsPlayer()
+	{
+		GameController game = StartMission("OnHoldLineClick");
+		game.TurnCount = 6;
+		game.CheckGameOver();
+		Assert.Equal("victory", ShownResult());
+	}
+
+	[Fact]
+	public void ReachingTheScoreWinsForItsPlayer()
+	{
+		GameController game = StartMission("OnHoldLineClick");
+		PlayerController ai = game.LocalPlayer == game.GetPlayerForID(0) ? game.GetPlayerForID(1) : game.GetPlayerForID(0);
+		ai.Data.Score = 8;
+		game.CheckGameOver();
+		Assert.Equal("loss", ShownResult());
+	}
+
+	[Fact]
+	public void BothConditionsMetAtOnceIsATie()
+	{
+		GameController game = StartMission("OnHoldLineClick");
+		game.GetEnemyToPlayer(game.LocalPlayer).Data.Score = 8;
+		game.TurnCount = 6;
+		game.CheckGameOver();
+		Assert.Equal("draw", ShownResult());
+		Assert.Equal(Localization.Get("UI_Result_GameOver_Tie_Tie"), Find<GameUIResultDialog>().LblReason.text);
+	}
+
+	[Fact]
+	public void CampaignVictoryIsRecordedAndLeadsToTheCampaignMap()
+	{
+		Start();
+		Step("Demo_Start.OnNewCampaign");
+		CampaignData data = PersistentGameObject.Instance.GetComponent<CampaignData>();
+		PersistentGameObject.Instance.ActiveMission = Mission.TypeID.Campaign2A;
+		LevelLoader.Instance.LoadMap(new Mission(Mission.TypeID.Campaign2A).MapScene);
+		WaitForPhase<PhaseDeployment>();
+		GameController game = GameController.Instance;
+		Assert.True(game.IsCampaignGame);
+		game.TurnCount = 100;
+		game.CheckGameOver();
+		Assert.Equal("victory", ShownResult());
+
+		Step("GameUIResultDialog.OnContinueCampaign");
+		Assert.Contains(Mission.TypeID.Campaign2A, data.CompletedMissions);
+		Assert.Equal(Mission.Result.Success, data.CurrentMissionResult);
+		CampaignData saved = PersistentGameObject.Instance.gameObject.AddComponent<CampaignData>();
+		saved.Load("Slot1");
+		Assert.Contains(Mission.TypeID.Campaign2A, saved.CompletedMissions);
+	}
+
+	[Fact]
+	public void InGameMenuOpensOnMenuButtonAndEscapeClosesIt()
+	{
+		StartMission("OnHoldLineClick");
+		Step("GameUIManager.OnMenuTapped");
+		Assert.True(Shows("InGameMenu"));
+		Step("key:Escape");
+		Assert.False(Shows("InGameMenu"));
+	}
+
+	[Fact]
+	public void SelectingAUnitShowsItsNameAndDeselectingHidesIt()
+	{
+		GameController game = StartMission("OnHoldLineClick");
+		UnitController unit = Named("Unit_0").GetComponent<UnitController>();
+		game.SelectUnit(unit);
+		FrameDriver.Run(5);
+		Assert.Same(unit, game.SelectedUnit);
+		Assert.True(Shows("SelectionArea"));
+		game.DeselectCurrentUnit(true);
+		FrameDriver.Run(5);
+		Assert.Null(game.SelectedUnit);
+		Assert.False(Shows("SelectionArea"));
+	}
+}
