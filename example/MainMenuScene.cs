@@ -95,6 +95,11 @@ public static class MainMenuScene
 		SetPrivate(dropdown, "LabelCurrentItem", options.LabelCurResolution);
 		SetPrivate(options, "ResolutionDropdown", dropdown);
 
+		GameObject videoPC = Child(go, "PanelVideoPC");
+		MenuOptionsPC optionsPC = videoPC.AddComponent<MenuOptionsPC>();
+		optionsPC.ListResolutions = Child(videoPC, "ListResolutions").AddComponent<UIPopupList>();
+		optionsPC.SpriteFullscreenToggle = Child(videoPC, "SpriteFullscreenToggle").AddComponent<UISprite>();
+
 		UIPanel cameraControls = Child(go, "PanelCameraControls").AddComponent<UIPanel>();
 		SetPrivate(options, "PanelCameraControls", cameraControls);
 		GameObject controlsObject = Child(cameraControls.gameObject, "InputControls");

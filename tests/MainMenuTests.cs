@@ -107,6 +107,24 @@ public class MainMenuTests
 	}
 
 	[Fact]
+	public void VideoPageAppliesAndKeepsResolutionAndFullscreen()
+	{
+		StartMainMenu();
+		Step("MainMenuController.ShowOptions");
+		MenuOptionsPC video = Find<MenuOptionsPC>();
+		video.ListResolutions.value = video.ListResolutions.items[0];
+		Step("MenuOptionsPC.ToggleFullscreen");
+		Step("MenuOptionsPC.ApplyVideoSettings");
+		Assert.Equal(Screen.resolutions[0].width, Screen.width);
+		Assert.True(Screen.fullScreen);
+
+		StartMainMenu(freshData: false);
+		Step("MainMenuController.ShowOptions");
+		Assert.Equal(Screen.resolutions[0].ToString(), Find<MenuOptionsPC>().ListResolutions.value);
+		Assert.Equal("ButtonConfirm", Find<MenuOptionsPC>().SpriteFullscreenToggle.spriteName);
+	}
+
+	[Fact]
 	public void RebindingIsSavedAndReadBack()
 	{
 		StartMainMenu();
