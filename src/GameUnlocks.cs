@@ -37,11 +37,6 @@ public static class GameUnlocks
 		PlayerPrefs.Save();
 	}
 
-	public static bool IsUnitUnlocked(UnitType unitType)
-	{
-		return PlayerPrefs.GetInt(kUnitKeyPrefix + unitType, 0) == 1;
-	}
-
 	public static void UnlockUnit(UnitType unitType)
 	{
 		PlayerPrefs.SetInt(kUnitKeyPrefix + unitType, 1);

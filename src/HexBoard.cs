@@ -28,19 +28,9 @@ public class HexBoard : MonoBehaviour
 		}
 	}
 
-	public List<HexController> Hexes
-	{
-		get { return _hexes; }
-	}
-
 	public HexController SelectedHex
 	{
 		get { return _selectedHex; }
-	}
-
-	public HexDestination Destination
-	{
-		get { return _destination; }
 	}
 
 	private void Awake()

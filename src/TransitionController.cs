@@ -29,7 +29,6 @@ public class TransitionController : MonoBehaviour
 	}
 
 	private bool _visible;
-	private TransitionType _type;
 	private float _alpha;
 	private float _targetAlpha;
 	private float _fadeSpeed;
@@ -37,16 +36,6 @@ public class TransitionController : MonoBehaviour
 	public bool Visible
 	{
 		get { return _visible; }
-	}
-
-	public TransitionType CurrentType
-	{
-		get { return _type; }
-	}
-
-	public float Alpha
-	{
-		get { return _alpha; }
 	}
 
 	private void OnDestroy()
@@ -57,7 +46,6 @@ public class TransitionController : MonoBehaviour
 
 	public void ShowTransition(TransitionType type, float seconds)
 	{
-		_type = type;
 		_visible = true;
 		PersistentGameObject.Instance.LoadingPercent = 0f;
 		FadeTo(1f, seconds);

@@ -7,16 +7,6 @@ public static class UnitManager
 	private static List<UnitController> _units = new List<UnitController>();
 	private static HashSet<UnitType> _usedUnitTypes = new HashSet<UnitType>();
 
-	public static List<UnitController> Units
-	{
-		get { return _units; }
-	}
-
-	public static HashSet<UnitType> UsedUnitTypes
-	{
-		get { return _usedUnitTypes; }
-	}
-
 	public static void RegisterUnit(UnitController unit)
 	{
 		CleanupDeadUnitObjects();
