@@ -53,15 +53,6 @@ public class CampaignData : MonoBehaviour
 			_completedMissions.Add(missionId);
 	}
 
-	public void AddArmyUnit(UnitType type, int qty)
-	{
-		PlayerArmyUnit existing = _army.Find(unit => unit.Type == type);
-		if (existing != null)
-			existing.Qty += qty;
-		else
-			_army.Add(new PlayerArmyUnit(type, qty));
-	}
-
 	/// <summary>
 	/// Gives the player the campaign's army in place of any army it had.
 	/// </summary>
@@ -154,7 +145,7 @@ public class CampaignData : MonoBehaviour
 			{
 				UnitType type;
 				if (Enum.TryParse((string)xmlUnit.Attribute("type"), out type))
-					AddArmyUnit(type, (int?)xmlUnit.Attribute("qty") ?? 0);
+					_army.Add(new PlayerArmyUnit(type, (int?)xmlUnit.Attribute("qty") ?? 0));
 			}
 		}
 

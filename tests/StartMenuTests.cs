@@ -25,7 +25,7 @@ public class StartMenuTests
 		CampaignData data = PersistentGameObject.Instance.GetComponent<CampaignData>();
 		data.AddCompletedMission(Mission.TypeID.Campaign1);
 		data.CurrentMissionID = Mission.TypeID.Campaign2A;
-		data.AddArmyUnit(UnitType.Daqan_Spearmen, 2);
+		data.Army.Add(new PlayerArmyUnit(UnitType.Daqan_Spearmen, 2));
 		data.Save("Slot1");
 		UnityEngine.Object.DestroyImmediate(data);
 

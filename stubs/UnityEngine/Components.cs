@@ -32,11 +32,6 @@ namespace UnityEngine
 			float h = orthographicSize, w = h * aspect;
 			return new Vector3(l.x / (2f * w) + 0.5f, l.y / (2f * h) + 0.5f, l.z);
 		}
-		public Vector3 ViewportToWorldPoint(Vector3 v)
-		{
-			float h = orthographicSize, w = h * aspect;
-			return transform.position + transform.rotation * new Vector3((v.x - 0.5f) * 2f * w, (v.y - 0.5f) * 2f * h, v.z);
-		}
 	}
 
 	public class Renderer : Component
@@ -118,8 +113,6 @@ namespace UnityEngine
 		public static int StringToHash(string name) { unchecked { int h = (int)2166136261; foreach (char c in name) h = (h ^ c) * 16777619; return h; } }
 		public void Play(string stateName) => Play(StringToHash(stateName), -1, 0f);
 		public void Play(int stateNameHash, int layer, float normalizedTime) { _state = stateNameHash; _stateTime = normalizedTime; }
-		public void SetTrigger(string name) => _params[name] = true;
-		public void SetBool(string name, bool value) => _params[name] = value;
 		public void SetFloat(string name, float value) => _params[name] = value;
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { _hash = _state, _time = _stateTime }; }
 		internal override void EngineTick(float dt) => _stateTime += dt * speed;
@@ -196,10 +189,8 @@ namespace UnityEngine
 		public bool loop { get; set; } = true;
 		public bool playOnAwake { get; set; } = true;
 		public float startLifetime { get; set; } = 5f;
-		public int particleCount => IsAlive(false) ? 1 : 0;
 		public int safeCollisionEventSize => _collisions.Count;
 		public bool isPlaying => _playing && !_paused;
-		public bool isStopped => !_playing && !_paused;
 
 		ParticleSystem[] Tree(bool withChildren) { return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this }; }
 		public void Play() => Play(true);

@@ -44,10 +44,8 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> _pendingDown = new HashSet<KeyCode>(), _pendingUp = new HashSet<KeyCode>();
 		static Vector3 _mouse;
 
-		public static bool GetKey(KeyCode key) => _held.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => _down.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => _up.Contains(key);
-		public static bool anyKeyDown => _down.Count > 0;
 		public static Vector3 mousePosition => _mouse;
 		public static int touchCount => _touches.Count;
 		public static Touch GetTouch(int index) => _touches[index];
@@ -59,8 +57,6 @@ namespace UnityEngine
 		public static void ReleaseKey(KeyCode key) => _pendingUp.Add(key);
 		// Stand-in only: the touch is seen during the next frame only.
 		public static void AddTouch(Touch touch) => _pendingTouches.Add(touch);
-		// Stand-in only: sets the pointer position in screen pixels.
-		public static void SetMousePosition(Vector3 position) => _mouse = position;
 
 		internal static void BeginFrame()
 		{
@@ -117,14 +113,12 @@ namespace UnityEngine
 		public static bool fullScreen { get; set; }
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 		public static Resolution[] resolutions => (Resolution[])_resolutions.Clone();
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 		internal static void ResetState() { width = 1280; height = 720; fullScreen = false; sleepTimeout = SleepTimeout.SystemSetting; }
 	}
 
 	public static class SleepTimeout
 	{
-		public const int NeverSleep = -1;
 		public const int SystemSetting = -2;
 	}
 
@@ -151,13 +145,10 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) => Prefs[key] = value;
 		public static void SetFloat(string key, float value) => Prefs[key] = value;
-		public static void SetString(string key, string value) => Prefs[key] = value ?? "";
 		public static int GetInt(string key, int defaultValue = 0) => Prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0f) => Prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-		public static bool HasKey(string key) => Prefs.ContainsKey(key);
 		public static void DeleteKey(string key) => Prefs.Remove(key);
-		public static void DeleteAll() => Prefs.Clear();
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
@@ -187,7 +178,6 @@ namespace UnityEngine
 
 		// At the end of the frame: every root object not kept by DontDestroyOnLoad is destroyed, then the scene's builder runs.
 		public static void LoadLevel(string name) => Engine.QueueLevel(name);
-		public static AsyncOperation LoadLevelAsync(string name) => Engine.QueueLevel(name);
 		// At the end of the frame the scene's builder runs, over the current scene.
 		public static void LoadLevelAdditive(string name) => Engine.QueueAdditive(name);
 

@@ -50,7 +50,6 @@ namespace UnityEngine
 			_parent = null;
 		}
 
-		public void DetachChildren() { foreach (Transform c in _children.ToArray()) c.SetParent(null, true); }
 
 		public Transform Find(string path)
 		{
