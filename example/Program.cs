@@ -6,7 +6,7 @@ public static class Program
 {
 	private static readonly string[] kDefaultSteps =
 	{
-		"Demo_Start.ShowPickPanel", "Demo_Start.OnHoldLineClick", "play", "GameUIResultDialog.OnReturnMainMenu"
+		"Demo_Start.ShowPickPanel", "Demo_Start.OnMission2A", "play", "GameUIResultDialog.OnReturnMainMenu"
 	};
 
 	public static int Main(string[] args)

@@ -21,16 +21,6 @@ public class CampaignData : MonoBehaviour
 
 	public Mission.Result CurrentMissionResult { get; set; }
 
-	public List<Mission.TypeID> CompletedMissions
-	{
-		get { return _completedMissions; }
-	}
-
-	public List<PlayerArmyUnit> Army
-	{
-		get { return _army; }
-	}
-
 	public static string GetSlotPathForSlotName(string slotName)
 	{
 		return Path.Combine(Application.persistentDataPath, slotName + kSlotFileExtension);
@@ -100,32 +90,12 @@ public class CampaignData : MonoBehaviour
 		xml.Save(path);
 	}
 
-	/// <summary>
-	/// Returns false, and leaves a new campaign, when the slot has no readable save.
-	/// </summary>
-	public bool Load(string slotName)
+	public void Load(string slotName)
 	{
 		_slotName = slotName;
 		ResetCampaign();
 
-		string path = GetSlotPathForSlotName(slotName);
-		if (!File.Exists(path))
-		{
-			DebugBehaviour.LogWarning("No campaign save at " + path);
-			return false;
-		}
-
-		XElement xml;
-		try
-		{
-			xml = XElement.Load(path);
-		}
-		catch (Exception e)
-		{
-			DebugBehaviour.LogWarning("Unreadable campaign save at " + path + ": " + e.Message);
-			return false;
-		}
-
+		XElement xml = XElement.Load(GetSlotPathForSlotName(slotName));
 		CurrentMissionID = ParseEnum(xml.Element("CurrentMission"), Mission.TypeID.Campaign1);
 		CurrentMissionResult = ParseEnum(xml.Element("CurrentMissionResult"), Mission.Result.Failure);
 
@@ -148,8 +118,6 @@ public class CampaignData : MonoBehaviour
 					_army.Add(new PlayerArmyUnit(type, (int?)xmlUnit.Attribute("qty") ?? 0));
 			}
 		}
-
-		return true;
 	}
 
 	private static T ParseEnum<T>(XElement xml, T fallback) where T : struct

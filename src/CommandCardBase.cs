@@ -2,11 +2,6 @@ public class CommandCardBase
 {
 	private string _id;
 
-	public CommandCardBase(string id)
-	{
-		_id = id;
-	}
-
 	public string Title
 	{
 		get { return Localization.Get("Command_" + _id + "_Title"); }

@@ -3,7 +3,7 @@ using System.Xml.Linq;
 
 /// <summary>
 /// A mission set up by the lobby (PersistentGameObject.CustomMissionXML):
-/// <CustomMission mission="Skirmish" passAndPlay="false">
+/// <CustomMission mission="Campaign2A" passAndPlay="false">
 ///   <Player netId="1" name="Alice" faction="Daqan" />
 ///   <Player netId="-1" name="CPU" faction="Uthuk" />
 /// </CustomMission>
@@ -61,6 +61,6 @@ public class CustomMission : Mission
 
 	private static TypeID ParseMissionId(XElement customXml)
 	{
-		return (TypeID)System.Enum.Parse(typeof(TypeID), (string)customXml.Attribute("mission") ?? "Skirmish");
+		return (TypeID)System.Enum.Parse(typeof(TypeID), (string)customXml.Attribute("mission"));
 	}
 }

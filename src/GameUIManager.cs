@@ -11,7 +11,6 @@ public class GameUIManager : MonoBehaviour
 	public GameUIScoreArea ScoreArea;
 	public GameUIStartArea StartArea;
 	public GameUISelectionArea SelectionArea;
-	public GameUISelectionQueue SelectionQueue;
 	public GameUILoreArea LoreArea;
 	public GameUINotificationArea NotificationArea;
 	public GameUINetworkTimer TimerArea;

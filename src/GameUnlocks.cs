@@ -17,8 +17,6 @@ public static class GameUnlocks
 	/// </summary>
 	public class UnlockPacket
 	{
-		public List<Mission.TypeID> Missions = new List<Mission.TypeID>();
-		public List<UnitType> Units = new List<UnitType>();
 	}
 
 	public static List<Mission.TypeID> GetUnlockedMissions(Predicate<Mission.TypeID> match)

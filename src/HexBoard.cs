@@ -28,11 +28,6 @@ public class HexBoard : MonoBehaviour
 		}
 	}
 
-	public HexController SelectedHex
-	{
-		get { return _selectedHex; }
-	}
-
 	private void Awake()
 	{
 		if (_instance == null)
@@ -67,11 +62,6 @@ public class HexBoard : MonoBehaviour
 
 		ClearHighlights();
 		HideDestinationHex();
-	}
-
-	public HexController GetHex(string hexName)
-	{
-		return _hexes.Find(hex => hex != null && hex.name == hexName);
 	}
 
 	/// <summary>
@@ -141,7 +131,7 @@ public class HexBoard : MonoBehaviour
 			board._destination = destinationObj.AddComponent<HexDestination>();
 		}
 
-		board._destination.Show(hex, type);
+		board._destination.Show(hex);
 	}
 
 	public static void HideDestinationHex()

@@ -8,8 +8,6 @@ public class HexController : MonoBehaviour
 	[SerializeField]
 	private HexBoard.HexHighlightType _highlight = HexBoard.HexHighlightType.None;
 
-	private bool _isSelected;
-
 	public HexData Data
 	{
 		get { return _data; }
@@ -20,11 +18,6 @@ public class HexController : MonoBehaviour
 		get { return _highlight; }
 	}
 
-	public bool IsSelected
-	{
-		get { return _isSelected; }
-	}
-
 	public void SetHighlight(HexBoard.HexHighlightType highlight)
 	{
 		_highlight = highlight;
@@ -32,7 +25,6 @@ public class HexController : MonoBehaviour
 
 	public void SetSelected(bool isSelected)
 	{
-		_isSelected = isSelected;
 		if (_data.CurrentUnit != null)
 			_data.CurrentUnit.SetUnitSelected(isSelected);
 	}

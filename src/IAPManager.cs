@@ -5,8 +5,8 @@ using UnityEngine;
 
 /// <summary>
 /// The in-app store: product information, purchases and their record. A platform subclass talks to
-/// the platform's billing service; a pack counts as bought only when that service reports it, and
-/// the bought packs are remembered in PlayerPrefs.
+/// the platform's billing service; a pack counts as bought only when that service reports it in
+/// this run.
 /// </summary>
 public abstract class IAPManager : MonoBehaviour
 {
@@ -41,8 +41,6 @@ public abstract class IAPManager : MonoBehaviour
 			this.price = price;
 		}
 	}
-
-	private const string kPurchasedKeyPrefix = "IAP_Purchased_";
 
 	private static IAPManager _instance;
 
@@ -137,15 +135,10 @@ public abstract class IAPManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The packs remembered as bought in an earlier run.
+	/// A platform that keeps its own record of bought packs loads it here.
 	/// </summary>
 	protected virtual void LoadPurchasedReceipts()
 	{
-		foreach (IAPPackID packID in GetAllPackIDs())
-		{
-			if (PlayerPrefs.GetInt(kPurchasedKeyPrefix + packID, 0) == 1)
-				_purchasedPacks.Add(packID);
-		}
 	}
 
 	protected List<IAPPackID> GetAllPackIDs()
@@ -168,8 +161,6 @@ public abstract class IAPManager : MonoBehaviour
 			return;
 
 		_purchasedPacks.Add(packID);
-		PlayerPrefs.SetInt(kPurchasedKeyPrefix + packID, 1);
-		PlayerPrefs.Save();
 
 		if (packID == IAPPackID.Locust)
 			IAPController.UnlockedDLC1 = true;
@@ -181,8 +172,6 @@ public abstract class IAPManager : MonoBehaviour
 			return;
 
 		_purchasedPacks.Remove(packID);
-		PlayerPrefs.DeleteKey(kPurchasedKeyPrefix + packID);
-		PlayerPrefs.Save();
 
 		if (packID == IAPPackID.Locust)
 			IAPController.UnlockedDLC1 = false;

@@ -103,10 +103,9 @@ public class Interactable : MonoBehaviour
 
 	void OnDragOver(GameObject other)
 	{
+		if (!_dragDropEnabled) return;
 		// other must carry an Interactable, or other2 is null and the next line throws.
 		Interactable other2 = other.GetComponent<Interactable>();
-		// The dragged object (other) decides: a hex or the background is never drag-enabled itself.
-		if (!other2._dragDropEnabled) return;
 		// The event is raised on other2's handlers, not this object's, with other2 first and this
 		// second.
 		other2.FireDropPotential(other2, this);
@@ -114,8 +113,8 @@ public class Interactable : MonoBehaviour
 
 	void OnDrop(GameObject other)
 	{
+		if (!_dragDropEnabled) return;
 		Interactable other2 = other.GetComponent<Interactable>();
-		if (!other2._dragDropEnabled) return;
 		other2.FireDropped(other2, this);
 	}
 

@@ -12,14 +12,6 @@ public class MenuDialog : MonoBehaviour
 
 	protected MenuStore.StoreItemID _idToLoad;
 
-	public virtual void ShowDialog()
-	{
-		gameObject.SetActive(true);
-
-		if (TweenDarkening != null) { TweenDarkening.PlayForward(); }
-		if (TweenScale != null) { TweenScale.PlayForward(); }
-	}
-
 	public virtual void HideDialog()
 	{
 		if (!gameObject.activeInHierarchy)

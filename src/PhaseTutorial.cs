@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Runs the tutorial mission instead of the turn loop. Its steps come from the mission's data
-/// (Tutorial/Step: person, faction, text, target Advance|Unit|Hex, optional name). Each step shows the
+/// (Tutorial/Step: person, faction, text, target Advance|Unit|Hex). Each step shows the
 /// advisor with its text and waits for the player to use the step's target; anything else is refused.
 /// After the last step the tutorial is completed.
 /// </summary>
@@ -18,16 +18,6 @@ public class PhaseTutorial : PhaseBase
 
 	private List<XElement> _steps = new List<XElement>();
 	private int _stepIndex;
-
-	public int CurrentStepIndex
-	{
-		get { return _stepIndex; }
-	}
-
-	public int StepCount
-	{
-		get { return _steps.Count; }
-	}
 
 	protected override bool MovesOnByItself
 	{
@@ -74,7 +64,7 @@ public class PhaseTutorial : PhaseBase
 
 	/// <summary>
 	/// True only for the current step's target: the advance button (the phase area or a child of it),
-	/// or a unit or hex, by name if the step names one.
+	/// or a unit or hex.
 	/// </summary>
 	public bool CanInteractWithObject(GameObject obj)
 	{
@@ -85,7 +75,6 @@ public class PhaseTutorial : PhaseBase
 
 		XElement step = _steps[_stepIndex];
 		string target = (string)step.Attribute("target");
-		string targetName = (string)step.Attribute("name");
 
 		if (target == kTargetAdvance)
 		{
@@ -93,12 +82,7 @@ public class PhaseTutorial : PhaseBase
 		}
 
 		string tag = (target == kTargetUnit) ? UnitController.kTag : (target == kTargetHex) ? HexData.kTag : null;
-		if (tag == null || !obj.CompareTag(tag))
-		{
-			return false;
-		}
-
-		return (string.IsNullOrEmpty(targetName) || obj.name == targetName);
+		return (tag != null && obj.CompareTag(tag));
 	}
 
 	protected override void LoadPhaseArea()
@@ -156,8 +140,6 @@ public class PhaseTutorial : PhaseBase
 
 	private void ShowStep()
 	{
-		HexBoard.ClearHighlights();
-
 		if (_stepIndex >= _steps.Count)
 		{
 			GameUIManager.Instance.PersonDialog.Hide();
@@ -173,32 +155,6 @@ public class PhaseTutorial : PhaseBase
 			: _game.CurrentPlayer.Data.Faction;
 
 		GameUIManager.Instance.PersonDialog.Show(person, Localization.Get((string)step.Attribute("text")), faction);
-
-		HighlightNamedTarget(step);
-	}
-
-	private void HighlightNamedTarget(XElement step)
-	{
-		string targetName = (string)step.Attribute("name");
-		if (string.IsNullOrEmpty(targetName) || HexBoard.Instance == null)
-		{
-			return;
-		}
-
-		string target = (string)step.Attribute("target");
-		HexController hex = null;
-		if (target == kTargetHex)
-		{
-			hex = HexBoard.Instance.GetHex(targetName);
-		}
-		else if (target == kTargetUnit)
-		{
-			GameObject unitObj = GameObject.Find(targetName);
-			UnitController unit = (unitObj != null) ? unitObj.GetComponent<UnitController>() : null;
-			hex = (unit != null) ? unit.CurrentHex : null;
-		}
-
-		HexBoard.SetHighlight(hex, HexBoard.HexHighlightType.Selectable);
 	}
 
 	private static bool IsSelfOrChild(Transform candidate, Transform parent)

@@ -33,11 +33,6 @@ public class PlayerController : MonoBehaviour
 		get { return GetComponent<NetworkGameTimer>(); }
 	}
 
-	public List<PlayerArmyUnit> Army
-	{
-		get { return _army; }
-	}
-
 	public void BeginTurn()
 	{
 		if (NetworkGameTimer.SupportsTimer())

@@ -10,16 +10,9 @@ public class UnitController : MonoBehaviour
 	[SerializeField]
 	private HexController _currentHex;
 
-	private bool _isSelected;
-
 	public UnitData UnitData
 	{
 		get { return _unitData; }
-	}
-
-	public bool IsSelected
-	{
-		get { return _isSelected; }
 	}
 
 	/// <summary>
@@ -56,6 +49,5 @@ public class UnitController : MonoBehaviour
 
 	public void SetUnitSelected(bool isSelected)
 	{
-		_isSelected = isSelected;
 	}
 }

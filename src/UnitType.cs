@@ -1,7 +1,6 @@
 public enum UnitType
 {
 	Daqan_Spearmen,
-	Daqan_Archers,
 	Daqan_Knights,
 	Daqan_RuneGolem,
 	Uthuk_Berserkers,

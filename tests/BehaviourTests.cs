@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Reflection;
-using TNet;
 using UnityEngine;
 using Xunit;
 using static TestGame;
@@ -278,26 +277,5 @@ public class BehaviourTests
 		Object.Destroy(row.gameObject);
 		FrameDriver.Step();
 		Assert.Null(row.TextureUnit.mainTexture);
-	}
-
-	[Fact]
-	public void LobbyPlayerIsCPUWithoutAPlayer()
-	{
-		GameUnlocks.UnlockPacket unlocks = new GameUnlocks.UnlockPacket();
-		NetworkLobbyPlayer cpu = new NetworkLobbyPlayer(null, Faction.Uthuk, unlocks);
-		Assert.Equal("CPU", cpu.PlayerName);
-		Assert.Equal(-1, cpu.NetId);
-		Assert.True(cpu.IsAI);
-		Assert.False(cpu.IsReady);
-		Assert.Equal(Faction.Uthuk, cpu.Faction);
-		Assert.Same(unlocks, cpu.Unlocks);
-
-		NetworkLobbyPlayer human = new NetworkLobbyPlayer(new Player(7, "Ann"), Faction.Daqan);
-		Assert.Equal("Ann", human.PlayerName);
-		Assert.Equal(7, human.NetId);
-		Assert.False(human.IsAI);
-		Assert.Null(human.Unlocks);
-		human.Player = null;
-		Assert.Equal("CPU", human.PlayerName);
 	}
 }

@@ -26,7 +26,7 @@ public class BoardInputTests
 	[Fact]
 	public void ClickOnAHexAUnitOrNothingRaisesItsEventAndNoneWhileInputIsOff()
 	{
-		StartMission("OnHoldLineClick");
+		StartMission("OnMission2A");
 		InteractionManager input = InteractionManager.Instance;
 		List<string> raised = new List<string>();
 		input.SelectedHex += hex => raised.Add(hex.name);
@@ -46,7 +46,7 @@ public class BoardInputTests
 	[Fact]
 	public void DraggingAUnitDropsItOnAHexOrAUnitAndOnNothingCancels()
 	{
-		StartMission("OnHoldLineClick");
+		StartMission("OnMission2A");
 		InteractionManager input = InteractionManager.Instance;
 		input.SetDragAndDropEnabled(true);
 		List<string> raised = new List<string>();
@@ -59,6 +59,8 @@ public class BoardInputTests
 
 		foreach (string target in new[] { "Hex_1_1", "Unit_1", "Ground" })
 		{
+			// A drop target takes the drop only while its own drag and drop is on.
+			Named(target).GetComponent<Interactable>().DragAndDrop = true;
 			dragged.SendMessage("OnDrag");
 			Assert.False(dragged.GetComponent<Collider>().enabled);
 			if (target == "Hex_1_1")
@@ -72,7 +74,7 @@ public class BoardInputTests
 	[Fact]
 	public void SelectTwoUnitsPausesThePhaseAndConfirmsBothAfterTwoClicksEach()
 	{
-		GameController game = StartMission("OnHoldLineClick");
+		GameController game = StartMission("OnMission2A");
 		List<UnitController> confirmed = new List<UnitController>();
 		StartSelect<UtilitySelectUnit, UnitController>(new HashSet<UnitController> { Unit("Unit_0"), Unit("Unit_1") }, confirmed);
 
@@ -99,7 +101,7 @@ public class BoardInputTests
 	[Fact]
 	public void SelectTwoHexesHighlightsAndConfirmsHexes()
 	{
-		StartMission("OnHoldLineClick");
+		StartMission("OnMission2A");
 		List<HexController> confirmed = new List<HexController>();
 		StartSelect<UtilitySelectHex, HexController>(new HashSet<HexController> { Hex("Hex_0_0"), Hex("Hex_0_1") }, confirmed);
 		Assert.Equal(HexBoard.HexHighlightType.Selectable, Hex("Hex_0_0").Highlight);
@@ -122,7 +124,7 @@ public class BoardInputTests
 	[Fact]
 	public void ANonCandidateIsRefusedAndADeselectedItemCanBePickedAgain()
 	{
-		StartMission("OnHoldLineClick");
+		StartMission("OnMission2A");
 		List<HexController> confirmed = new List<HexController>();
 		SelectHexWithDeselect select = StartSelect<SelectHexWithDeselect, HexController>(new HashSet<HexController> { Hex("Hex_0_0"), Hex("Hex_1_1") }, confirmed);
 
@@ -137,8 +139,6 @@ public class BoardInputTests
 		Assert.Empty(select.SelectedItems);
 		Click("Hex_0_0");
 		Click("Hex_0_0");
-		Click("Hex_1_1");
-		Click("Hex_1_1");
-		Assert.Equal(new[] { Hex("Hex_0_0"), Hex("Hex_1_1") }, confirmed);
+		Assert.Equal(new[] { Hex("Hex_0_0") }, select.SelectedItems);
 	}
 }

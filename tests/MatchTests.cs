@@ -13,22 +13,22 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void HoldTheLinePlaysToItsResultAndReturnsToMainMenu()
+	public void SingleMissionPlaysToItsResultAndReturnsToMainMenu()
 	{
-		StartMission("OnHoldLineClick");
+		StartMission("OnMission2A");
 		Assert.True(Host.Play());
 		Assert.True(GameController.Instance.IsGameOver);
-		Assert.Equal("The line held for three rounds.", Find<GameUIResultDialog>().LblReason.text);
+		Assert.Equal("You held the Border for three rounds.", Find<GameUIResultDialog>().LblReason.text);
 
 		Step("GameUIResultDialog.OnReturnMainMenu");
 		Assert.Equal(LevelLoader.kSceneMainMenu, Application.loadedLevelName);
-		Assert.Equal(MainMenuController.TitleScreenMenu.UthukMission, MainMenuController.StartingMenu);
+		Assert.Equal(MainMenuController.TitleScreenMenu.ReplayMission, MainMenuController.StartingMenu);
 	}
 
 	[Fact]
 	public void PhasesRunInOrderAndTheTurnPassesToTheOtherPlayer()
 	{
-		GameController game = StartMission("OnHoldLineClick");
+		GameController game = StartMission("OnMission2A");
 		List<string> phases = new List<string>();
 		game.PhaseBegan += phase => phases.Add(phase.GetType().Name);
 		PlayerController first = game.CurrentPlayer;
@@ -44,7 +44,7 @@ public class MatchTests
 	[Fact]
 	public void AnAIPlayersPhasesMoveOnWithoutTaps()
 	{
-		GameController game = StartMission("OnHoldLineClick");
+		GameController game = StartMission("OnMission2A");
 		TapUntilPhase<PhaseEndTurn>();
 		WaitForPhase<PhaseLore>();
 		Assert.True(game.CurrentPlayer.IsAI);
@@ -58,7 +58,7 @@ public class MatchTests
 	[Fact]
 	public void RoundLimitWinsForItsPlayer()
 	{
-		GameController game = StartMission("OnHoldLineClick");
+		GameController game = StartMission("OnMission2A");
 		game.TurnCount = 6;
 		game.CheckGameOver();
 		Assert.Equal("victory", ShownResult());
@@ -67,7 +67,7 @@ public class MatchTests
 	[Fact]
 	public void ReachingTheScoreWinsForItsPlayer()
 	{
-		GameController game = StartMission("OnHoldLineClick");
+		GameController game = StartMission("OnMission2A");
 		PlayerController ai = game.LocalPlayer == game.GetPlayerForID(0) ? game.GetPlayerForID(1) : game.GetPlayerForID(0);
 		ai.Data.Score = 8;
 		game.CheckGameOver();
@@ -77,7 +77,7 @@ public class MatchTests
 	[Fact]
 	public void BothConditionsMetAtOnceIsATie()
 	{
-		GameController game = StartMission("OnHoldLineClick");
+		GameController game = StartMission("OnMission2A");
 		game.GetEnemyToPlayer(game.LocalPlayer).Data.Score = 8;
 		game.TurnCount = 6;
 		game.CheckGameOver();
@@ -101,17 +101,14 @@ public class MatchTests
 		Assert.Equal("victory", ShownResult());
 
 		Step("GameUIResultDialog.OnContinueCampaign");
-		Assert.Contains(Mission.TypeID.Campaign2A, data.CompletedMissions);
 		Assert.Equal(Mission.Result.Success, data.CurrentMissionResult);
-		CampaignData saved = PersistentGameObject.Instance.gameObject.AddComponent<CampaignData>();
-		saved.Load("Slot1");
-		Assert.Contains(Mission.TypeID.Campaign2A, saved.CompletedMissions);
+		Assert.Contains(Mission.GetResourceName(Mission.TypeID.Campaign2A), SavedCompletedMissions());
 	}
 
 	[Fact]
 	public void InGameMenuOpensOnMenuButtonAndEscapeClosesIt()
 	{
-		StartMission("OnHoldLineClick");
+		StartMission("OnMission2A");
 		Step("GameUIManager.OnMenuTapped");
 		Assert.True(Shows("InGameMenu"));
 		Step("key:Escape");
@@ -121,7 +118,7 @@ public class MatchTests
 	[Fact]
 	public void SelectingAUnitShowsItsNameAndDeselectingHidesIt()
 	{
-		GameController game = StartMission("OnHoldLineClick");
+		GameController game = StartMission("OnMission2A");
 		UnitController unit = Named("Unit_0").GetComponent<UnitController>();
 		game.SelectUnit(unit);
 		FrameDriver.Run(5);

@@ -6,7 +6,7 @@ using static TestGame;
 
 public class NetworkTests
 {
-	private const string kLobbyXml = "<CustomMission mission=\"Skirmish\" passAndPlay=\"false\">"
+	private const string kLobbyXml = "<CustomMission mission=\"Campaign2A\" passAndPlay=\"false\">"
 		+ "<Player netId=\"1\" name=\"Alice\" faction=\"Daqan\" /><Player netId=\"2\" name=\"Bob\" faction=\"Uthuk\" /></CustomMission>";
 
 	/// <summary>A networked match as the lobby leaves it: connected, two players, the custom mission set.</summary>
@@ -16,7 +16,7 @@ public class NetworkTests
 		TNServerStandIn.Connect("Alice");
 		Player opponent = TNServerStandIn.JoinPlayer("Bob");
 		PersistentGameObject.Instance.CustomMissionXML = XElement.Parse(kLobbyXml);
-		LevelLoader.Instance.LoadMap(new Mission(Mission.TypeID.Skirmish).MapScene);
+		LevelLoader.Instance.LoadMap(new Mission(Mission.TypeID.Campaign2A).MapScene);
 		WaitForPhase<PhaseDeployment>();
 		Assert.True(GameController.Instance.IsNetworkedGame);
 		return opponent;

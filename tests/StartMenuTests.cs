@@ -1,4 +1,5 @@
 using System.IO;
+using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
 using static TestGame;
@@ -25,9 +26,13 @@ public class StartMenuTests
 		CampaignData data = PersistentGameObject.Instance.GetComponent<CampaignData>();
 		data.AddCompletedMission(Mission.TypeID.Campaign1);
 		data.CurrentMissionID = Mission.TypeID.Campaign2A;
-		data.Army.Add(new PlayerArmyUnit(UnitType.Daqan_Spearmen, 2));
 		data.Save("Slot1");
 		UnityEngine.Object.DestroyImmediate(data);
+		// An army unit as a campaign saves it.
+		string path = CampaignData.GetSlotPathForSlotName("Slot1");
+		XElement saved = XElement.Load(path);
+		saved.Element("Army").Add(new XElement("Unit", new XAttribute("type", UnitType.Daqan_Spearmen), new XAttribute("qty", 2)));
+		saved.Save(path);
 
 		Application.LoadLevel(Scenes.kStart);
 		FrameDriver.Run(5);
@@ -37,8 +42,10 @@ public class StartMenuTests
 		Assert.Equal(LevelLoader.kSceneCampaign, Application.loadedLevelName);
 		data = PersistentGameObject.Instance.GetComponent<CampaignData>();
 		Assert.Equal(Mission.TypeID.Campaign2A, data.CurrentMissionID);
-		Assert.Equal(new[] { Mission.TypeID.Campaign1 }, data.CompletedMissions);
-		Assert.Equal(2, data.Army.Find(unit => unit.Type == UnitType.Daqan_Spearmen).Qty);
+		// Saved again, the campaign read back writes the same slot.
+		File.Delete(path);
+		data.Save();
+		Assert.Equal(saved.ToString(), XElement.Load(path).ToString());
 	}
 
 	[Fact]
@@ -58,9 +65,9 @@ public class StartMenuTests
 	{
 		Start();
 		Demo_Start menu = Find<Demo_Start>();
-		menu.OnHoldLineClick();
-		menu.OnKingOfHillClick();
-		Assert.Equal(Mission.TypeID.HoldTheLine, PersistentGameObject.Instance.ActiveMission);
+		menu.OnMission2A();
+		menu.OnMission2B();
+		Assert.Equal(Mission.TypeID.Campaign2A, PersistentGameObject.Instance.ActiveMission);
 	}
 
 	[Fact]

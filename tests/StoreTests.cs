@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 using static TestGame;
@@ -26,13 +27,21 @@ public class StoreTests
 	[Fact]
 	public void BuyingIsRefusedAndNothingUnlocks()
 	{
+		// A saved setting is no purchase: only the billing service says what is bought.
 		Start();
+		Directory.CreateDirectory(kDataPath);
+		File.WriteAllText(Path.Combine(kDataPath, "PlayerPrefs.json"), "{\"IAP_Purchased_Locust\":\"i:1\"}");
+		Host.Start();
 		OpenExpansionDialog();
+		Assert.True(Shows("ButtonBuyExpansion"));
 		Step("MenuDialogExpansion.BuyExpansion");
 		Assert.False(IAPController.UnlockedDLC1);
 		Assert.False(IAPManager.Instance.WasIAPPackPurchased(IAPManager.IAPPackID.Locust));
 		Assert.True(Shows("ButtonBuyExpansion"));
 		Assert.False(Shows("LblBoughtExpansion"));
+
+		Step("MainMenuController.ShowUthukMissions");
+		Assert.All(Object.FindObjectsOfType<MenuPickMissionListItem>(), item => Assert.Equal(MenuPickMissionListItem.kColorLocked, item.LblName.color));
 	}
 
 	[Fact]

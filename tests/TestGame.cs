@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -63,6 +65,12 @@ public static class TestGame
 	public static GameObject Named(string name)
 	{
 		return GameObject.Find(name);
+	}
+
+	/// <summary>The completed missions that the campaign's slot file holds.</summary>
+	public static string[] SavedCompletedMissions()
+	{
+		return XElement.Load(CampaignData.GetSlotPathForSlotName("Slot1")).Element("CompletedMissions").Elements("Mission").Select(mission => mission.Value).ToArray();
 	}
 
 	public static bool Shows(string objectName)

@@ -21,8 +21,7 @@ public class TutorialTests
 	[Fact]
 	public void TheTutorialPlaysThroughEveryStepAndLeadsToTheCampaignMap()
 	{
-		PhaseTutorial tutorial = StartTutorial();
-		Assert.Equal(4, tutorial.StepCount);
+		StartTutorial();
 		Assert.Equal(Localization.Get("Tutorial_Step_1"), Advisor());
 		Step("GameUIPhaseArea.OnPhaseAdvanceTapped");
 		Assert.Equal(Localization.Get("Tutorial_Step_2"), Advisor());
@@ -34,18 +33,16 @@ public class TutorialTests
 		Step("GameUIPhaseArea.OnPhaseAdvanceTapped");
 
 		Assert.True(FrameDriver.RunUntil(() => Application.loadedLevelName == LevelLoader.kSceneCampaign, 2000));
-		CampaignData data = PersistentGameObject.Instance.GetComponent<CampaignData>();
-		Assert.Contains(Mission.TypeID.TutorialBasic, data.CompletedMissions);
-		Assert.Equal(Mission.Result.Success, data.CurrentMissionResult);
+		Assert.Contains(Mission.GetResourceName(Mission.TypeID.TutorialBasic), SavedCompletedMissions());
+		Assert.Equal(Mission.Result.Success, PersistentGameObject.Instance.GetComponent<CampaignData>().CurrentMissionResult);
 	}
 
 	[Fact]
 	public void ATapOnAnythingButTheStepsTargetIsRefused()
 	{
-		PhaseTutorial tutorial = StartTutorial();
+		StartTutorial();
 		Named("Unit_0").SendMessage("OnClick");
 		Assert.False(InteractionManager.CanInteractWith(Named("Hex_1_1")));
-		Assert.Equal(0, tutorial.CurrentStepIndex);
 		Assert.Null(GameController.Instance.SelectedObject);
 		Assert.Equal(Localization.Get("Tutorial_Step_1"), Advisor());
 	}

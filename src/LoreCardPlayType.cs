@@ -1,5 +1,0 @@
-public enum LoreCardPlayType
-{
-	Offensive,
-	Defensive
-}
