@@ -14,7 +14,9 @@ public class EventDelegate
 	[SerializeField] string _methodName;
 
 	public EventDelegate() { }
+	// Stand-in only: a callback to run (see UITweener.AddOnFinished).
 	public EventDelegate(Callback call) { _callback = call; }
+	// Stand-in only: calls the target's method of that name, as a scene wires it in the editor.
 	public EventDelegate(MonoBehaviour target, string methodName) { _target = target; _methodName = methodName; }
 
 	public bool Execute()

@@ -1,4 +1,4 @@
-// Stand-in for NGUI: its helpers for creating, finding, showing and destroying objects.
+// Stand-in for NGUI: its helpers for creating, finding and showing objects.
 using UnityEngine;
 
 public static class NGUITools
@@ -23,9 +23,6 @@ public static class NGUITools
 			go.SetActive(state);
 	}
 
-	public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
-	public static bool GetActive(Behaviour mb) { return mb != null && mb.enabled && mb.gameObject.activeInHierarchy; }
-
 	public static T FindInParents<T>(GameObject go) where T : Component
 	{
 		return go != null ? FindInParents<T>(go.transform) : null;
@@ -40,16 +37,6 @@ public static class NGUITools
 				return comp;
 		}
 		return null;
-	}
-
-	public static void Destroy(Object obj)
-	{
-		if (obj == null)
-			return;
-		GameObject go = obj as GameObject;
-		if (go != null)
-			go.transform.parent = null;
-		Object.Destroy(obj);
 	}
 
 	public static T AddMissingComponent<T>(this GameObject go) where T : Component

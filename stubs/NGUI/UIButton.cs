@@ -5,6 +5,7 @@ public class UIButton : MonoBehaviour
 {
 	[SerializeField] bool _isEnabled = true;
 
+	// Stand-in only: the getter, whether the button takes clicks (the scripts only set it).
 	public bool isEnabled
 	{
 		get { return _isEnabled && enabled; }

@@ -1,4 +1,4 @@
-// Stand-in for NGUI: the UI event camera; the host sends the clicks, and may set what the last event hit.
+// Stand-in for NGUI: the UI event camera; the host sends the clicks, and nothing sets lastHit, so its point stays at the origin.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour

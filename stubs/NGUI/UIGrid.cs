@@ -1,11 +1,8 @@
-// Stand-in for NGUI: lays out its active children in cells, row by row (or column by column).
+// Stand-in for NGUI: lays out its active children in cells, row by row.
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
@@ -34,9 +31,7 @@ public class UIGrid : MonoBehaviour
 			int along = maxPerLine > 0 ? index % maxPerLine : index;
 			int line = maxPerLine > 0 ? index / maxPerLine : 0;
 			float z = child.localPosition.z;
-			child.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(along * cellWidth, -line * cellHeight, z)
-				: new Vector3(line * cellWidth, -along * cellHeight, z);
+			child.localPosition = new Vector3(along * cellWidth, -line * cellHeight, z);
 			index++;
 		}
 	}

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace AnimationOrTween
 {
-	public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
+	public enum Direction { Reverse = -1, Forward = 1 }
 }
 
 public abstract class UITweener : MonoBehaviour
@@ -47,7 +47,6 @@ public abstract class UITweener : MonoBehaviour
 
 	public void PlayForward() { Play(true); }
 	public void PlayReverse() { Play(false); }
-	public void Toggle() { Play(!_forward); }
 
 	public void ResetToBeginning()
 	{
@@ -55,8 +54,8 @@ public abstract class UITweener : MonoBehaviour
 		Sample(_factor, false);
 	}
 
+	// Stand-in only: runs the callback when the tween ends, as a scene wires onFinished.
 	public void AddOnFinished(EventDelegate.Callback callback) { onFinished.Add(new EventDelegate(callback)); }
-	public void AddOnFinished(EventDelegate del) { onFinished.Add(del); }
 
 	// Gets or adds the tween on the object and plays it forward from the start; a duration of 0 ends it at once (see Started).
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener

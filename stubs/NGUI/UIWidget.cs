@@ -1,23 +1,17 @@
-// Stand-in for NGUI: the base of every drawn widget (colour, size, depth, pivot, anchoring).
+// Stand-in for NGUI: the base of every drawn widget (colour, size, anchoring).
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
-
 	[SerializeField] Color _color = Color.white;
 	[SerializeField] int _width = 100;
 	[SerializeField] int _height = 100;
-	[SerializeField] int _depth;
-	[SerializeField] Pivot _pivot = Pivot.Center;
 	Transform _anchorTarget;
 
 	public Color color { get { return _color; } set { _color = value; MarkAsChanged(); } }
 	public float alpha { get { return _color.a; } set { Color c = _color; c.a = value; color = c; } }
 	public int width { get { return _width; } set { _width = Mathf.Max(0, value); MarkAsChanged(); } }
 	public int height { get { return _height; } set { _height = Mathf.Max(0, value); MarkAsChanged(); } }
-	public int depth { get { return _depth; } set { _depth = value; MarkAsChanged(); } }
-	public Pivot pivot { get { return _pivot; } set { _pivot = value; MarkAsChanged(); } }
 	public UIRoot root { get { return NGUITools.FindInParents<UIRoot>(gameObject); } }
 
 	// Anchors all four sides to the target: the widget takes the target's position and, if it is a widget, its size.

@@ -6,6 +6,7 @@ namespace TNet
 		public int id;
 		public string name;
 
+		// Stand-in only: a player of that id and name, made by TNServerStandIn and tests.
 		public Player(int id, string name)
 		{
 			this.id = id;

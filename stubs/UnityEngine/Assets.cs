@@ -11,7 +11,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
 		static readonly string[] _textExtensions = { ".txt", ".xml", ".bytes" };
 
-		public static Object Load(string path) => Load(path, typeof(Object));
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static Object Load(string path, Type type)
 		{
@@ -68,7 +67,6 @@ namespace UnityEngine
 	{
 		readonly byte[] _bytes;
 		public TextAsset() : this(new byte[0]) { }
-		public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text ?? "")) { }
 		internal TextAsset(byte[] bytes) => _bytes = bytes;
 		public string text
 		{
@@ -78,7 +76,6 @@ namespace UnityEngine
 				return Encoding.UTF8.GetString(_bytes, skip, _bytes.Length - skip);
 			}
 		}
-		public byte[] bytes => _bytes;
 		public override string ToString() => text;
 	}
 
@@ -93,8 +90,7 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
-	public class Sprite : Object { }
-
+	// Stand-in only: tests make materials with a shader.
 	public sealed class Shader : Object
 	{
 		public static Shader Find(string name) { return new Shader { name = name }; }
@@ -104,19 +100,10 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> _props = new Dictionary<string, object>();
 
+		// Stand-in only: a material of that shader (tests).
 		public Material(Shader shader) => this.shader = shader;
-		public Material(Material source)
-		{
-			shader = source.shader;
-			name = source.name;
-			foreach (var p in source._props) _props[p.Key] = p.Value;
-		}
 		Material() { }
 		public Shader shader { get; set; }
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return Get<Texture>("_MainTex", null); } set { _props["_MainTex"] = value; } }
-		public void SetColor(string name, Color value) => _props[name] = value;
-		public Color GetColor(string name) => Get(name, Color.white);
 		public void SetFloat(string name, float value) => _props[name] = value;
 		public float GetFloat(string name) => Get(name, 0f);
 		T Get<T>(string name, T fallback) => _props.TryGetValue(name, out object v) && v is T t ? t : fallback;
@@ -129,12 +116,12 @@ namespace UnityEngine
 		public int[] triangles { get; set; } = new int[0];
 		public int vertexCount => vertices.Length;
 		public Color[] colors { get; set; } = new Color[0];
+		// Stand-in only: the getter, for tests (the scripts only set the colours).
 		public Color32[] colors32
 		{
 			get { return Array.ConvertAll(colors, c => (Color32)c); }
 			set { colors = value == null ? new Color[0] : Array.ConvertAll(value, c => (Color)c); }
 		}
-		public Bounds bounds { get; set; }
 	}
 
 	public sealed class AudioClip : Object
@@ -142,10 +129,11 @@ namespace UnityEngine
 		public float length { get; set; }
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Loop = 2, PingPong = 4, ClampForever = 8 }
 
 	public sealed class AnimationClip : Object
 	{
+		// Stand-in only: the setter, for tests (the scripts only read the length).
 		public float length { get; set; } = 1f;
 		public WrapMode wrapMode { get; set; }
 	}

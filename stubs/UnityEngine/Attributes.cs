@@ -15,6 +15,5 @@ namespace UnityEngine
 	{
 		internal readonly Type[] _types;
 		public RequireComponent(Type requiredComponent) { _types = new[] { requiredComponent }; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { _types = new[] { requiredComponent, requiredComponent2 }; }
 	}
 }

@@ -12,30 +12,18 @@ namespace UnityEngine
 
 		public GameObject gameObject => _gameObject;
 		public Transform transform => _gameObject.transform;
-		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
 		public bool CompareTag(string t) => _gameObject.CompareTag(t);
 
-		public Component GetComponent(Type type) => _gameObject.GetComponent(type);
 		public T GetComponent<T>() => _gameObject.GetComponent<T>();
-		public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
-		public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>() => _gameObject.GetComponentInParent<T>();
 
-		public void SendMessage(string methodName, SendMessageOptions options) => _gameObject.SendMessage(methodName, options);
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _gameObject.SendMessage(methodName, value, options);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => _gameObject.BroadcastMessage(methodName, options);
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _gameObject.BroadcastMessage(methodName, parameter, options);
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) => _gameObject.SendMessageUpwards(methodName, options);
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _gameObject.SendMessageUpwards(methodName, value, options);
 
 		// The obsolete shortcuts of the old engine API.
 		[Obsolete] public Collider collider => GetComponent<Collider>();
 		[Obsolete] public Camera camera => GetComponent<Camera>();
-		[Obsolete] public Renderer renderer => GetComponent<Renderer>();
-		[Obsolete] public Animation animation => GetComponent<Animation>();
 		[Obsolete] public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
-		[Obsolete] public AudioSource audio => GetComponent<AudioSource>();
 
 		// Per-frame work of the engine's own components (animation clocks, particle lifetimes).
 		internal virtual void EngineTick(float dt) { }
@@ -108,7 +96,7 @@ namespace UnityEngine
 		{
 			if (_destroyed || !_gameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+				Debug.LogError("No coroutine starts on '" + name + "': its object is inactive.");
 				return false;
 			}
 			return true;
@@ -127,7 +115,6 @@ namespace UnityEngine
 
 		public void StopCoroutine(string methodName) { foreach (Coroutine c in _coroutines.ToArray()) if (c._method == methodName) c.Stop(); }
 		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in _coroutines.ToArray()) if (c._routine == routine) c.Stop(); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null && routine._owner == this) routine.Stop(); }
 		public void StopAllCoroutines() { foreach (Coroutine c in _coroutines.ToArray()) c.Stop(); }
 
 	}

@@ -21,7 +21,6 @@ namespace UnityEngine
 		}
 
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
 		public float aspect => rect.height == 0 ? 1f : rect.width * Screen.width / (rect.height * Screen.height);
 
@@ -36,35 +35,12 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		Material[] _materials = new Material[0];
-		[NonSerialized] readonly HashSet<Material> _owned = new HashSet<Material>();
+		// Stand-in only: the setter, for tests (the scripts only read it).
 		public bool enabled { get; set; } = true;
-		public Material sharedMaterial { get { return _materials.Length > 0 ? _materials[0] : null; } set { _materials = new[] { value }; } }
-		// Reading material(s) gives this renderer its own copies, as the engine does.
-		public Material material { get { return materials.FirstOrDefault(); } set { sharedMaterial = value; } }
-		public Material[] materials
-		{
-			get
-			{
-				for (int i = 0; i < _materials.Length; i++)
-					if (_materials[i] != null && !_owned.Contains(_materials[i])) _owned.Add(_materials[i] = new Material(_materials[i]));
-				return (Material[])_materials.Clone();
-			}
-			set { _materials = (Material[])value.Clone(); }
-		}
-		public Bounds bounds
-		{
-			get
-			{
-				MeshFilter mf = GetComponent<MeshFilter>();
-				Bounds b = mf != null && mf.sharedMesh != null ? mf.sharedMesh.bounds : new Bounds();
-				return new Bounds(transform.TransformPoint(b.center), Vector3.Scale(b.size, transform.lossyScale));
-			}
-		}
+		public Material sharedMaterial { get; set; }
 	}
 
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
 
 	public class MeshFilter : Component
 	{
@@ -74,46 +50,40 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
+		// Stand-in only: the getter, for tests (the scripts only set it).
 		public bool enabled { get; set; } = true;
-		public Bounds bounds => new Bounds(transform.position, Vector3.Scale(Size, transform.lossyScale));
-		internal virtual Vector3 Size => Vector3.one;
 	}
-	public class BoxCollider : Collider
-	{
-		public Vector3 size { get; set; } = Vector3.one;
-		internal override Vector3 Size => size;
-	}
+	// Stand-in only: the collider the host's scenes and tests add (the scripts only look for a Collider).
+	public class BoxCollider : Collider { }
 
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public Collider collider { get; set; }
-		public Transform transform => collider != null ? collider.transform : null;
 	}
 
 	public struct AnimatorStateInfo
 	{
 		internal int _hash;
 		internal float _time;
+		// Stand-in only: how far the state has played (tests).
 		public float normalizedTime => _time;
-		public float length => 1f;
 		[Obsolete] public int nameHash => _hash;
+		// Stand-in only: whether it is the named state (tests).
 		public bool IsName(string name) => Animator.StringToHash(name) == _hash;
 	}
 
 	// Plays named states of a one-second length; normalizedTime advances with game time and speed.
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, object> _params = new Dictionary<string, object>();
 		int _state;
 		float _stateTime;
 		public float speed { get; set; } = 1f;
 		public bool applyRootMotion { get; set; }
 
 		public static int StringToHash(string name) { unchecked { int h = (int)2166136261; foreach (char c in name) h = (h ^ c) * 16777619; return h; } }
+		// Stand-in only: plays the named state from its start (tests).
 		public void Play(string stateName) => Play(StringToHash(stateName), -1, 0f);
 		public void Play(int stateNameHash, int layer, float normalizedTime) { _state = stateNameHash; _stateTime = normalizedTime; }
-		public void SetFloat(string name, float value) => _params[name] = value;
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { _hash = _state, _time = _stateTime }; }
 		internal override void EngineTick(float dt) => _stateTime += dt * speed;
 	}
@@ -127,13 +97,13 @@ namespace UnityEngine
 		public float time { get; set; }
 		public float speed { get; set; } = 1f;
 		public float length => clip.length;
-		public float normalizedTime { get { return time / length; } set { time = value * length; } }
 	}
 
 	// Legacy animation: clips by name; a playing state's time runs to its clip's length, unless the clip loops.
 	public class Animation : Behaviour
 	{
 		readonly List<AnimationState> _states = new List<AnimationState>();
+		// Stand-in only: the setter, for tests (the scripts only read the clip).
 		public AnimationClip clip { get; set; }
 		public bool isPlaying => _states.Any(s => s.enabled);
 		// The default clip has its state too, under its name.
@@ -147,7 +117,6 @@ namespace UnityEngine
 		}
 		public void AddClip(AnimationClip c, string name) { _states.RemoveAll(s => s.name == name); _states.Add(new AnimationState(name, c)); }
 
-		public bool Play() => clip != null && Play(clip.name);
 		public bool Play(string name)
 		{
 			AnimationState s = this[name];
@@ -173,39 +142,27 @@ namespace UnityEngine
 		}
 	}
 
-	// Plays on activation (playOnAwake) for its duration, or until stopped when looping;
-	// IsAlive turns false once it is stopped and the particles' lifetime has passed.
+	// Plays on activation (playOnAwake) for its duration, or until stopped when looping.
 	public class ParticleSystem : Component
 	{
 		public struct CollisionEvent
 		{
 			public Vector3 intersection { get; set; }
-			public Vector3 normal { get; set; }
 		}
 
-		[NonSerialized] float _time, _stoppedAt = -1f;
-		[NonSerialized] bool _playing, _paused, _wasActive;
+		[NonSerialized] float _time;
+		[NonSerialized] bool _playing, _wasActive;
+		// Stand-in only: duration and loop, set by tests (the scripts do not read them).
 		public float duration { get; set; } = 5f;
 		public bool loop { get; set; } = true;
 		public bool playOnAwake { get; set; } = true;
-		public float startLifetime { get; set; } = 5f;
 		public int safeCollisionEventSize => _collisions.Count;
-		public bool isPlaying => _playing && !_paused;
+		public bool isPlaying => _playing;
 
 		ParticleSystem[] Tree(bool withChildren) { return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this }; }
 		public void Play() => Play(true);
-		public void Play(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) { if (!p._playing) p._time = 0f; p._playing = true; p._paused = false; } }
-		public void Stop() => Stop(true);
-		public void Stop(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) p.Halt(); }
-		public void Pause() => Pause(true);
-		public void Pause(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) p._paused = p._playing; }
-		public void Clear() => Clear(true);
-		public void Clear(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) p._stoppedAt = -1f; }
-		public bool IsAlive() => IsAlive(true);
-		public bool IsAlive(bool withChildren)
-		{
-			return Tree(withChildren).Any(p => p._playing || p._stoppedAt >= 0f && Time.time - p._stoppedAt < p.startLifetime);
-		}
+		public void Play(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) { if (!p._playing) p._time = 0f; p._playing = true; } }
+		public void Stop(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) p._playing = false; }
 		[NonSerialized] readonly List<CollisionEvent> _collisions = new List<CollisionEvent>();
 		public int GetCollisionEvents(GameObject go, CollisionEvent[] events)
 		{
@@ -222,13 +179,11 @@ namespace UnityEngine
 			_collisions.Clear();
 		}
 
-		void Halt() { if (_playing || _paused) { _playing = _paused = false; _stoppedAt = Time.time; } }
-
 		internal override void Refresh()
 		{
 			bool active = !_destroyed && gameObject.activeInHierarchy;
 			if (active && !_wasActive && playOnAwake) Play(false);
-			if (!active && _wasActive) { _playing = _paused = false; _stoppedAt = -1f; }
+			if (!active && _wasActive) _playing = false;
 			_wasActive = active;
 		}
 
@@ -236,7 +191,7 @@ namespace UnityEngine
 		{
 			if (!isPlaying) return;
 			_time += dt;
-			if (!loop && _time >= duration) Halt();
+			if (!loop && _time >= duration) _playing = false;
 		}
 	}
 

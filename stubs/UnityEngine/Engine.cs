@@ -262,7 +262,7 @@ namespace UnityEngine
 					any |= found;
 				}
 			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + name + " has no receiver!");
+				Debug.LogError("SendMessage: nothing receives " + name + ".");
 		}
 	}
 }

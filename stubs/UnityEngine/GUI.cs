@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7, Used = 12 }
+	public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7 }
 
 	// OnGUI runs once for each key or mouse-button change of the frame, then once to repaint.
 	public class Event
@@ -14,7 +14,6 @@ namespace UnityEngine
 		public int button { get; set; }
 		public Vector2 mousePosition { get; set; }
 		public bool isKey => type == EventType.KeyDown || type == EventType.KeyUp;
-		public void Use() => type = EventType.Used;
 	}
 
 	// Nothing is drawn.

@@ -13,7 +13,7 @@ namespace UnityEngine
 		internal bool _activeSelf = true, _dontDestroy, _isAsset;
 		string _tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
+		public GameObject() : this("GameObject") { }
 		public GameObject(string name) : this(name, false) { }
 		internal GameObject(string name, bool isAsset)
 		{
@@ -27,6 +27,7 @@ namespace UnityEngine
 
 		public Transform transform => (Transform)_components[0];
 		public GameObject gameObject => this;
+		// Stand-in only: the tag the host's scenes and tests give an object (the scripts compare it).
 		public string tag { get { return _tag; } set { _tag = value ?? "Untagged"; } }
 		public bool CompareTag(string t) => _tag == t;
 		public bool activeSelf => _activeSelf;
@@ -78,17 +79,10 @@ namespace UnityEngine
 		public Component[] GetComponents(Type type) => _components.Where(c => type.IsInstanceOfType(c) && !c._destroyed).ToArray();
 		public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
 
-		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>(false).FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			return transform.SelfAndDescendants().Where(t => includeInactive || t.gameObject.activeInHierarchy)
 				.SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
-		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-				if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent(typeof(T)) is Component c) return (T)(object)c;
-			return default(T);
 		}
 
 		public static GameObject Find(string name)
@@ -106,22 +100,15 @@ namespace UnityEngine
 
 
 		// Messages reach public and private methods of the scripts on active objects, with or without the one argument.
+		// Stand-in only: a message without an argument, as the host and the stand-ins send it.
 		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			Messages.Deliver(new[] { this }, methodName, value, options);
 		}
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			Messages.Deliver(transform.SelfAndDescendants().Select(t => t.gameObject).ToArray(), methodName, parameter, options);
-		}
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			var list = new List<GameObject>();
-			for (Transform t = transform; t != null; t = t.parent) list.Add(t.gameObject);
-			Messages.Deliver(list.ToArray(), methodName, value, options);
 		}
 
 		internal GameObject CloneTree(Dictionary<Object, Object> map, Transform parent)

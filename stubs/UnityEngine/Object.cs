@@ -9,8 +9,6 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int _nextId;
-		readonly int _id = ++_nextId;
 		internal bool _destroyed;
 		string _name = "";
 
@@ -30,7 +28,7 @@ namespace UnityEngine
 		}
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public override bool Equals(object o) => o is Object ob ? this == ob : o == null && IsNull(this);
-		public override int GetHashCode() => _id;
+		public override int GetHashCode() => base.GetHashCode();
 
 		public static void Destroy(Object obj) => Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t)
@@ -38,8 +36,8 @@ namespace UnityEngine
 			if (IsNull(obj)) return;
 			Engine.QueueDestroy(obj, Time.time + t);
 		}
-		public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { if (!IsNull(obj)) obj.DestroyNow(); }
+		// Stand-in only: destroys the object now (tests).
+		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) obj.DestroyNow(); }
 
 		internal virtual void DestroyNow() => _destroyed = true;
 
@@ -51,13 +49,11 @@ namespace UnityEngine
 
 		// A GameObject (or a component's GameObject) is cloned with its children, its components' serialized fields
 		// copied and references inside the cloned tree pointing at the clones; Awake/OnEnable run once it is built.
-		public static Object Instantiate(Object original) => Clone(original, null, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, position, rotation);
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original); }
 
-		static Object Clone(Object original, Vector3? pos, Quaternion? rot)
+		static Object Clone(Object original)
 		{
-			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+			if (IsNull(original)) throw new ArgumentException("Instantiate: the original is null.");
 			GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
 			if (srcGo == null)
 			{
@@ -70,8 +66,6 @@ namespace UnityEngine
 			root.name = srcGo.name + "(Clone)";
 			foreach (var pair in map)
 				if (pair.Key is Component c && !(c is Transform)) Cloner.CopyFields(c, (Component)pair.Value, map);
-			if (pos.HasValue) root.transform.position = pos.Value;
-			if (rot.HasValue) root.transform.rotation = rot.Value;
 			root.RefreshTree();
 			return map[original];
 		}

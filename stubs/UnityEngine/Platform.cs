@@ -29,11 +29,11 @@ namespace UnityEngine
 		internal static void ResetState() { timeScale = 1f; deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0f; frameCount = 0; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began = 0, Ended = 3 }
 
 	public struct Touch
 	{
-		public Vector2 position { get; set; }
+		// Stand-in only: the setter, for the touches tests add (the scripts only read it).
 		public TouchPhase phase { get; set; }
 	}
 
@@ -45,8 +45,6 @@ namespace UnityEngine
 		static Vector3 _mouse;
 
 		public static bool GetKeyDown(KeyCode key) => _down.Contains(key);
-		public static bool GetKeyUp(KeyCode key) => _up.Contains(key);
-		public static Vector3 mousePosition => _mouse;
 		public static int touchCount => _touches.Count;
 		public static Touch GetTouch(int index) => _touches[index];
 		static readonly List<Touch> _touches = new List<Touch>(), _pendingTouches = new List<Touch>();
@@ -147,7 +145,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) => Prefs[key] = value;
 		public static int GetInt(string key, int defaultValue = 0) => Prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0f) => Prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		public static void DeleteKey(string key) => Prefs.Remove(key);
 		public static void Save()
 		{
@@ -157,8 +154,6 @@ namespace UnityEngine
 		}
 		internal static void ResetState() => _prefs = null;
 	}
-
-	public enum RuntimePlatform { WindowsPlayer = 2, Android = 11, LinuxPlayer = 13 }
 
 	public static class Application
 	{
@@ -172,7 +167,6 @@ namespace UnityEngine
 				return string.IsNullOrEmpty(env) ? Path.Combine(Path.GetTempPath(), "HexBoardGame") : env;
 			}
 		}
-		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 		public static string loadedLevelName => _loadedLevelName;
 		public static bool isLoadingLevel => Engine.PendingLevel != null;
 
@@ -181,12 +175,7 @@ namespace UnityEngine
 		// At the end of the frame the scene's builder runs, over the current scene.
 		public static void LoadLevelAdditive(string name) => Engine.QueueAdditive(name);
 
-		// Stand-in only: every URL passed to OpenURL, in order.
-		public static readonly List<string> OpenedURLs = new List<string>();
-		public static void OpenURL(string url) { OpenedURLs.Add(url); Debug.Log("OpenURL: " + url); }
-		public static void Quit() => Debug.Log("Application.Quit");
-
-		internal static void ResetState() { _loadedLevelName = ""; OpenedURLs.Clear(); }
+		internal static void ResetState() => _loadedLevelName = "";
 	}
 
 	public static class Debug
