@@ -241,6 +241,21 @@ public class BehaviourTests
 	}
 
 	[Fact]
+	public void VertexColorersOnOneSharedMeshKeepTheirOwnColours()
+	{
+		FrameDriver.Reset();
+		Mesh shared = new Mesh { vertices = new Vector3[4] };
+		GameObject red = Inactive(out VertexColorer redColorer), blue = Inactive(out VertexColorer blueColorer);
+		red.GetComponent<MeshFilter>().sharedMesh = blue.GetComponent<MeshFilter>().sharedMesh = shared;
+		redColorer.MyColor = new Color32(255, 0, 0, 255);
+		blueColorer.MyColor = new Color32(0, 0, 255, 255);
+		red.SetActive(true);
+		blue.SetActive(true);
+		Assert.Equal(new Color32(255, 0, 0, 255), red.GetComponent<MeshFilter>().sharedMesh.colors32[0]);
+		Assert.Equal(new Color32(0, 0, 255, 255), blue.GetComponent<MeshFilter>().sharedMesh.colors32[0]);
+	}
+
+	[Fact]
 	public void DebugOnlyObjectsTurnOff()
 	{
 		FrameDriver.Reset();

@@ -122,6 +122,10 @@ namespace UnityEngine
 			get { return Array.ConvertAll(colors, c => (Color32)c); }
 			set { colors = value == null ? new Color[0] : Array.ConvertAll(value, c => (Color)c); }
 		}
+		internal Mesh Copy()
+		{
+			return new Mesh { name = name, vertices = (Vector3[])vertices.Clone(), uv = (Vector2[])uv.Clone(), triangles = (int[])triangles.Clone(), colors = (Color[])colors.Clone() };
+		}
 	}
 
 	public sealed class AudioClip : Object

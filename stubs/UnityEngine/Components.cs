@@ -44,8 +44,18 @@ namespace UnityEngine
 
 	public class MeshFilter : Component
 	{
+		[NonSerialized] Mesh _own;
 		public Mesh sharedMesh { get; set; }
-		public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
+		// The first read gives this filter its own copy of the shared mesh, as the engine does.
+		public Mesh mesh
+		{
+			get
+			{
+				if (sharedMesh != null && sharedMesh != _own) sharedMesh = _own = sharedMesh.Copy();
+				return sharedMesh;
+			}
+			set { sharedMesh = _own = value; }
+		}
 	}
 
 	public class Collider : Component
