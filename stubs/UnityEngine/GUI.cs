@@ -12,7 +12,6 @@ namespace UnityEngine
 		public EventType type { get; set; }
 		public KeyCode keyCode { get; set; }
 		public int button { get; set; }
-		public Vector2 mousePosition { get; set; }
 		public bool isKey => type == EventType.KeyDown || type == EventType.KeyUp;
 	}
 

@@ -13,7 +13,6 @@ namespace UnityEngine
 		internal bool _activeSelf = true, _dontDestroy, _isAsset;
 		string _tag = "Untagged";
 
-		public GameObject() : this("GameObject") { }
 		public GameObject(string name) : this(name, false) { }
 		internal GameObject(string name, bool isAsset)
 		{

@@ -42,7 +42,6 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> _held = new HashSet<KeyCode>(), _down = new HashSet<KeyCode>(), _up = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> _pendingDown = new HashSet<KeyCode>(), _pendingUp = new HashSet<KeyCode>();
-		static Vector3 _mouse;
 
 		public static bool GetKeyDown(KeyCode key) => _down.Contains(key);
 		public static int touchCount => _touches.Count;
@@ -73,18 +72,17 @@ namespace UnityEngine
 			var list = new List<Event>();
 			foreach (KeyCode k in _down) list.Add(KeyEvent(k, EventType.KeyDown, EventType.MouseDown));
 			foreach (KeyCode k in _up) list.Add(KeyEvent(k, EventType.KeyUp, EventType.MouseUp));
-			list.Add(new Event { type = EventType.Repaint, mousePosition = _mouse });
+			list.Add(new Event { type = EventType.Repaint });
 			return list;
 		}
 		static Event KeyEvent(KeyCode k, EventType key, EventType mouse)
 		{
 			bool isMouse = k >= KeyCode.Mouse0 && k <= KeyCode.Mouse6;
-			return new Event { type = isMouse ? mouse : key, keyCode = isMouse ? KeyCode.None : k, button = isMouse ? k - KeyCode.Mouse0 : 0, mousePosition = _mouse };
+			return new Event { type = isMouse ? mouse : key, keyCode = isMouse ? KeyCode.None : k, button = isMouse ? k - KeyCode.Mouse0 : 0 };
 		}
 		internal static void ResetState()
 		{
 			_held.Clear(); _down.Clear(); _up.Clear(); _pendingDown.Clear(); _pendingUp.Clear(); _touches.Clear(); _pendingTouches.Clear();
-			_mouse = Vector3.zero;
 		}
 	}
 
