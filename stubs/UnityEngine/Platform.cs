@@ -50,7 +50,7 @@ namespace UnityEngine
 
 		// Stand-in only: the key goes down at the next frame (GetKeyDown true during that frame) and stays held.
 		public static void PressKey(KeyCode key) => _pendingDown.Add(key);
-		// Stand-in only: the key goes up at the next frame (GetKeyUp true during that frame).
+		// Stand-in only: the key goes up at the next frame (a KeyUp event during that frame).
 		public static void ReleaseKey(KeyCode key) => _pendingUp.Add(key);
 		// Stand-in only: the touch is seen during the next frame only.
 		public static void AddTouch(Touch touch) => _pendingTouches.Add(touch);
