@@ -17,9 +17,8 @@ public class AnimationSetOffset : MonoBehaviour {
 		
 		// Turns a 0..1 fraction into seconds, e.g. 0.25 on a 4 second clip starts at 1 second; a
 		// random pick overwrites any set value first.
-		animStartTime *= anim.clip.length;
 		
-		anim[name].time = animStartTime;
+		anim[name].time = animStartTime * anim.clip.length;
 		
 	}
 }

@@ -57,6 +57,7 @@ public class GameUINewPlayerDialog : MonoBehaviour
     }
     public IEnumerator CoroutineShowNewPlayer( PlayerController player, bool loop, string descriptionText ) 
     {
+        StopCoroutine( "CoroutineHideDialog" );
         _isHiding = false;
 
         Color playerColor = player.Data.TintColor;
@@ -115,7 +116,7 @@ public class GameUINewPlayerDialog : MonoBehaviour
         }
 
         _isHiding = true;
-        StartCoroutine( CoroutineHideDialog() );
+        StartCoroutine( "CoroutineHideDialog" );
     }
 
     public IEnumerator CoroutineWaitForInput()

@@ -52,6 +52,8 @@ public class GameUINotificationArea : MonoBehaviour
         Vector3 resetPos             = note.transform.localPosition;
         resetPos.y                   = 0.0f;
         note.transform.localPosition = resetPos;
+
+        TweenNotificationsToNewPositions();
     }
 
     void TweenNotificationsToNewPositions()

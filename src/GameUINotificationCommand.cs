@@ -31,7 +31,8 @@ public class GameUINotificationCommand : GameUINotificationBase
 
         AudioController.Play( SoundHookID.UI_PaperSlide );
 
-        StartCoroutine( CoroutineWaitPeriodAndHide() );
+        StopCoroutine( "CoroutineWaitPeriodAndHide" );
+        StartCoroutine( "CoroutineWaitPeriodAndHide" );
     }
 
 

@@ -38,6 +38,8 @@ public class GameUINotificationLore : GameUINotificationBase
     public void Show( LoreCardBase loreCard, string notification, bool isLocalPlayer, Faction bgFaction, bool autoDismiss = true )
     {
         Show();
+        StopAllCoroutines();
+        _isHiding = false;
         TweenVisible.PlayForward();
         LblNotificationText.text    = notification;
 
@@ -64,6 +66,7 @@ public class GameUINotificationLore : GameUINotificationBase
             return;
         }
 
+        _isHiding = true;
         StartCoroutine( CoroutineHideDialog() );
     }
 

@@ -311,9 +311,8 @@ public class GameUIPhaseArea : MonoBehaviour
 
 	private IEnumerator CoroutineHideView()
 	{
-		// Hiding plays the visibility tween forward, not in reverse, so this tween's forward
-		// direction is the hidden pose.
-		yield return StartCoroutine(FENVIBEXTools.CoroutinePlayForward(TweenVisible));
+		// Hiding plays back the visibility tween that Show played forward.
+		yield return StartCoroutine(FENVIBEXTools.CoroutinePlayReverse(TweenVisible));
 		gameObject.SetActive(false);
 	}
 

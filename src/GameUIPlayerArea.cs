@@ -107,7 +107,8 @@ public class GameUIPlayerArea : MonoBehaviour
 		yield return StartCoroutine(FENVIBEXTools.CoroutinePlayForward(TweenVisible));
 		PersistentGameObject.EnsureTweenCompletion(TweenVisible);
 		// The scoreboard is revealed only after the slide-in tween has finished.
-		yield return StartCoroutine(Scoreboard.CoroutineShowScoreboard());
+		if (Scoreboard != null)
+			yield return StartCoroutine(Scoreboard.CoroutineShowScoreboard());
 	}
 
 	private IEnumerator CoroutineAnimateHide()
@@ -116,7 +117,8 @@ public class GameUIPlayerArea : MonoBehaviour
 		PersistentGameObject.EnsureTweenCompletion(TweenVisible);
 		// The object is deactivated last, after both the panel and the scoreboard have animated
 		// out.
-		yield return StartCoroutine(Scoreboard.CoroutineHideScoreboard());
+		if (Scoreboard != null)
+			yield return StartCoroutine(Scoreboard.CoroutineHideScoreboard());
 		gameObject.SetActive(false);
 	}
 	#endregion

@@ -172,6 +172,7 @@ public class GameUIResultDialog : MonoBehaviour {
 			switch(_resultType)
 			{
 				case GameResult.ResultType.Defeat:
+				case GameResult.ResultType.Tie:
                     ParentCampaignDefeat.gameObject.SetActive(true);
                     break;
 				case GameResult.ResultType.Victory:

@@ -167,10 +167,10 @@ public class GameUIScoreboard : MonoBehaviour
         }
 
         // Icons are still loaded when hidden; only pip setup is skipped.
+        _startPipIndex = -1;
         if (!hideScoreboard)
         {
             _activeColor = colorPip;
-            _startPipIndex = -1;
             // A count outside 1..kMaxPips disables the pip strip and leaves _startPipIndex at -1,
             // so show, hide and SetScore do nothing.
             if (numPips > 0 && numPips <= kMaxPips)

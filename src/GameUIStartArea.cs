@@ -49,6 +49,7 @@ public class GameUIStartArea : MonoBehaviour
     {
         LabelLocationName.text = locName;
         
+        StopCoroutine("CorotuineHideName");
         // Started by name so HideLocationName can stop it with StopCoroutine(string).
         StartCoroutine("CoroutineShowName");
     }

@@ -50,6 +50,8 @@ public class Interactable : MonoBehaviour
 		{
 			_sourceObject = gameObject;
 		}
+		// Tap and hold is a unit's gesture: the manager hands on its start and end for units only.
+		_tapHoldEnabled = _sourceObject.CompareTag(UnitController.kTag);
 	}
 
 	private void OnEnable()
@@ -59,6 +61,11 @@ public class Interactable : MonoBehaviour
 
 	private void OnDisable()
 	{
+		// The manager may already be gone when the scene unloads.
+		if (InteractionManager.Instance != null)
+		{
+			InteractionManager.Instance.RemoveManagedItem(this);
+		}
 	}
 
 	private void OnClick()

@@ -16,10 +16,12 @@ public class RuneGolemSingleAnimController : UnitSingleAnimController {
         if (!gameObject.activeInHierarchy) return;
 
         // The check reads _currentState before the base class moves it to Idle, so the whole mesh
-        // is only restored when leaving Death.
+        // and the animator are only restored when leaving Death.
         if (_currentState == UnitAnimationState.Death && animToPlay == UnitAnimationState.Idle) {
             PiecesParent.SetActive(false);
             WholeRuneGolem.gameObject.SetActive(true);
+            _isCrumbling = false;
+            _animator.enabled = true;
         }
 
         if (animToPlay == UnitAnimationState.Death) {

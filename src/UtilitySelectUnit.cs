@@ -32,6 +32,9 @@ public class UtilitySelectUnit : UtilitySelectBase<UnitController>
             return;
 
         GameController.Instance.SelectUnit(unitSelected);
+        // This runs before the highlights are drawn, so a click that commits a unit marks it
+        // Disabled.
+        SelectItem(unitSelected);
         UpdateHighlights();
         if(_possibleSelections.Contains(unitSelected) == false)
         {
@@ -47,10 +50,6 @@ public class UtilitySelectUnit : UtilitySelectBase<UnitController>
         {
             HexBoard.ShowDestinationHex(unitSelected.CurrentHex, HexDestination.DestinationType.Lore);
         }
-
-        // This runs after the highlights are drawn, so a click that commits a unit does not redraw
-        // them here.
-        SelectItem(unitSelected);
     }
 
     protected override void UpdateHighlights()

@@ -72,6 +72,40 @@ public class BoardInputTests
 	}
 
 	[Fact]
+	public void HoldingAUnitRaisesTapHoldStartAndEndAndDropsTheClick()
+	{
+		StartMission("OnMission2A");
+		InteractionManager input = InteractionManager.Instance;
+		List<string> raised = new List<string>();
+		input.TapHoldUnitStart += unit => raised.Add("hold " + unit.name);
+		input.TapHoldUnitEnd += unit => raised.Add("end " + unit.name);
+		input.SelectedUnit += unit => raised.Add("click " + unit.name);
+		GameObject held = Named("Unit_0");
+
+		held.SendMessage("OnPress", true);
+		FrameDriver.Run(10);
+		held.SendMessage("OnPress", false);
+		Click("Unit_0");
+		Assert.Equal(new[] { "hold Unit_0", "end Unit_0" }, raised);
+	}
+
+	[Fact]
+	public void ADisabledOrDestroyedUnitLeavesTheManager()
+	{
+		StartMission("OnMission2A");
+		System.Collections.IList managed = (System.Collections.IList)typeof(InteractionManager)
+			.GetField("interactables", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(InteractionManager.Instance);
+		int count = managed.Count;
+		GameObject unit = Named("Unit_0");
+		unit.SetActive(false);
+		unit.SetActive(true);
+		Assert.Equal(count, managed.Count);
+		Object.Destroy(Named("Unit_1"));
+		FrameDriver.Step();
+		Assert.Equal(count - 1, managed.Count);
+	}
+
+	[Fact]
 	public void SelectTwoUnitsPausesThePhaseAndConfirmsBothAfterTwoClicksEach()
 	{
 		GameController game = StartMission("OnMission2A");

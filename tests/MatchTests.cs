@@ -85,17 +85,22 @@ public class MatchTests
 		Assert.Equal(Localization.Get("UI_Result_GameOver_Tie_Tie"), Find<GameUIResultDialog>().LblReason.text);
 	}
 
-	[Fact]
-	public void CampaignVictoryIsRecordedAndLeadsToTheCampaignMap()
+	private static GameController StartCampaignMission()
 	{
 		Start();
 		Step("Demo_Start.OnNewCampaign");
-		CampaignData data = PersistentGameObject.Instance.GetComponent<CampaignData>();
 		PersistentGameObject.Instance.ActiveMission = Mission.TypeID.Campaign2A;
 		LevelLoader.Instance.LoadMap(new Mission(Mission.TypeID.Campaign2A).MapScene);
 		WaitForPhase<PhaseDeployment>();
-		GameController game = GameController.Instance;
-		Assert.True(game.IsCampaignGame);
+		Assert.True(GameController.Instance.IsCampaignGame);
+		return GameController.Instance;
+	}
+
+	[Fact]
+	public void CampaignVictoryIsRecordedAndLeadsToTheCampaignMap()
+	{
+		GameController game = StartCampaignMission();
+		CampaignData data = PersistentGameObject.Instance.GetComponent<CampaignData>();
 		game.TurnCount = 100;
 		game.CheckGameOver();
 		Assert.Equal("victory", ShownResult());
@@ -103,6 +108,48 @@ public class MatchTests
 		Step("GameUIResultDialog.OnContinueCampaign");
 		Assert.Equal(Mission.Result.Success, data.CurrentMissionResult);
 		Assert.Contains(Mission.GetResourceName(Mission.TypeID.Campaign2A), SavedCompletedMissions());
+	}
+
+	[Fact]
+	public void CampaignTieOffersTheReplayAndMapButtons()
+	{
+		GameController game = StartCampaignMission();
+		game.GetEnemyToPlayer(game.LocalPlayer).Data.Score = 8;
+		game.TurnCount = 100;
+		game.CheckGameOver();
+		Assert.Equal("draw", ShownResult());
+		Assert.True(FrameDriver.RunUntil(() => Shows("CampaignDefeat"), 200));
+	}
+
+	[Fact]
+	public void ATurnBannerShownAgainWhileTheLastOneHidesStaysUp()
+	{
+		GameController game = StartMission("OnMission2A");
+		GameUINewPlayerDialog banner = GameUIManager.Instance.NewPlayerDialog;
+		banner.ShowNewPlayer(game.CurrentPlayer, false);
+		FrameDriver.Run(10);
+		banner.HideDialog();
+		FrameDriver.Run(10);
+		banner.ShowNewPlayer(game.CurrentPlayer, false);
+		FrameDriver.Run(60);
+		Assert.True(banner.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void HiddenPipsStayUnlitAndAnAreaWithoutScoreboardStillHides()
+	{
+		StartMission("OnMission2A");
+		GameUIPlayerArea area = GameUIManager.Instance.EnemyArea;
+		GameUIScoreboard board = area.Scoreboard;
+		Color[] before = System.Array.ConvertAll(board.Pips, pip => pip.color);
+		board.Initialize(Color.red, "Scoreboard/objective_vp", 3, null, true);
+		board.SetScore(5);
+		Assert.Equal(before, System.Array.ConvertAll(board.Pips, pip => pip.color));
+
+		Assert.True(area.gameObject.activeSelf);
+		area.Scoreboard = null;
+		area.Hide();
+		Assert.True(FrameDriver.RunUntil(() => !area.gameObject.activeSelf, 200));
 	}
 
 	[Fact]
