@@ -17,7 +17,6 @@ public class AnimationSetOffset : MonoBehaviour {
 		
 		// Turns a 0..1 fraction into seconds, e.g. 0.25 on a 4 second clip starts at 1 second; a
 		// random pick overwrites any set value first.
-		
 		anim[name].time = animStartTime * anim.clip.length;
 		
 	}
