@@ -165,9 +165,9 @@ public class GameUIResultDialog : MonoBehaviour {
 
 		// A CampaignData component on the persistent object marks a campaign run. Without it, only
 		// the tap-to-continue prompt is shown.
-		CampaignData _campaign = PersistentGameObject.Instance.gameObject.GetComponent<CampaignData>();
+		CampaignData campaign = PersistentGameObject.Instance.gameObject.GetComponent<CampaignData>();
 
-		if(_campaign != null)
+		if(campaign != null)
 		{
 			switch(_resultType)
 			{

@@ -56,9 +56,9 @@ public class GameUIScoreboard : MonoBehaviour
         /// </summary>
         public ScoreboardData(XElement xmlWinConditionParent)
         {
-            XElement _xmlScoreboardDefinition = xmlWinConditionParent.Element("Scoreboard");
+            XElement xmlScoreboardDefinition = xmlWinConditionParent.Element("Scoreboard");
             // no scoreboard definition, use the default
-            if (_xmlScoreboardDefinition == null)
+            if (xmlScoreboardDefinition == null)
             {
                 ScoreboardImageName = kScoreboardDeathmatchIcon;
                 ColorActivePip = UnityEngine.Color.white;
@@ -66,20 +66,20 @@ public class GameUIScoreboard : MonoBehaviour
                 return;
             }
 
-            XElement scoreboardImage = _xmlScoreboardDefinition.Element("Image");
+            XElement scoreboardImage = xmlScoreboardDefinition.Element("Image");
             if (scoreboardImage != null)
             {
                 ScoreboardImageName = GameUIScoreboardBase.kScoreboardPath + scoreboardImage.Value;
             }
 
-            XElement showPipsForLocalPlayerOnly = _xmlScoreboardDefinition.Element("ShowPipsForLocalPlayerOnly");
+            XElement showPipsForLocalPlayerOnly = xmlScoreboardDefinition.Element("ShowPipsForLocalPlayerOnly");
             if (showPipsForLocalPlayerOnly != null)
             {
                 // Only the element's presence matters; its value is never read.
                 ShowScorePipsForLocalPlayerOnly = true;
             }
 
-            XElement scoreboardAltImage = _xmlScoreboardDefinition.Element("AltImage");
+            XElement scoreboardAltImage = xmlScoreboardDefinition.Element("AltImage");
             if (scoreboardAltImage != null)
             {
                 ScoreboardAltImageName = GameUIScoreboardBase.kScoreboardPath + scoreboardAltImage.Value;
@@ -88,7 +88,7 @@ public class GameUIScoreboard : MonoBehaviour
             // This is the default pip colour. Only a ColorType of "Health" changes it; any other
             // value keeps this one.
             ColorActivePip = new UnityEngine.Color(1f, 0.7058824f, 0.003921569f);
-            XElement colorType = _xmlScoreboardDefinition.Element("ColorType");
+            XElement colorType = xmlScoreboardDefinition.Element("ColorType");
             if (colorType != null)
             {
                 switch (colorType.Value)

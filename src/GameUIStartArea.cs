@@ -49,7 +49,7 @@ public class GameUIStartArea : MonoBehaviour
     {
         LabelLocationName.text = locName;
         
-        StopCoroutine("CorotuineHideName");
+        StopCoroutine("CoroutineHideName");
         // Started by name so HideLocationName can stop it with StopCoroutine(string).
         StartCoroutine("CoroutineShowName");
     }
@@ -58,7 +58,7 @@ public class GameUIStartArea : MonoBehaviour
     {
         // Stops the pending automatic hide so it does not run a second hide after a manual one.
         StopCoroutine("CoroutineShowName");
-        StartCoroutine("CorotuineHideName");
+        StartCoroutine("CoroutineHideName");
         
         
     }
@@ -76,7 +76,7 @@ public class GameUIStartArea : MonoBehaviour
         
     }
 
-    IEnumerator CorotuineHideName()
+    IEnumerator CoroutineHideName()
     {
         yield return StartCoroutine(FENVIBEXTools.CoroutinePlayReverse(TweenName));
         // The object is deactivated only after the reverse fade has finished.

@@ -111,18 +111,18 @@ public class Interactable : MonoBehaviour
 	void OnDragOver(GameObject other)
 	{
 		if (!_dragDropEnabled) return;
-		// other must carry an Interactable, or other2 is null and the next line throws.
-		Interactable other2 = other.GetComponent<Interactable>();
-		// The event is raised on other2's handlers, not this object's, with other2 first and this
-		// second.
-		other2.FireDropPotential(other2, this);
+		// other must carry an Interactable, or otherInteractable is null and the next line throws.
+		Interactable otherInteractable = other.GetComponent<Interactable>();
+		// The event is raised on otherInteractable's handlers, not this object's, with
+		// otherInteractable first and this second.
+		otherInteractable.FireDropPotential(otherInteractable, this);
 	}
 
 	void OnDrop(GameObject other)
 	{
 		if (!_dragDropEnabled) return;
-		Interactable other2 = other.GetComponent<Interactable>();
-		other2.FireDropped(other2, this);
+		Interactable otherInteractable = other.GetComponent<Interactable>();
+		otherInteractable.FireDropped(otherInteractable, this);
 	}
 
 	void FireDropPotential(Interactable dragObj, Interactable dropTarget)

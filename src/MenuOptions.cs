@@ -160,11 +160,11 @@ public class MenuOptions : MonoBehaviour {
 		
 		if(InputMenu != null)
 		{
-			StartCoroutine(InitializeInputControls());
+			StartCoroutine(CoroutineInitializeInputControls());
 		}
 	}
 	
-	private IEnumerator InitializeInputControls()
+	private IEnumerator CoroutineInitializeInputControls()
 	{
 		//wait for 1 frame for keyboardcontroller to load in key bindings
 		yield return null;

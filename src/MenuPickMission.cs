@@ -154,15 +154,15 @@ public class MenuPickMission : MonoBehaviour
 		
 			if(newMission != null)
 			{
-				MenuPickMissionListItem newScreen = newMission.GetComponent<MenuPickMissionListItem>();
+				MenuPickMissionListItem newListItem = newMission.GetComponent<MenuPickMissionListItem>();
 				
-				if(newScreen != null)
+				if(newListItem != null)
 				{
 					//making sure the event is not registered twice
-					newScreen.Clicked -= HandleMenuItemClicked;
-					newScreen.Clicked += HandleMenuItemClicked;
+					newListItem.Clicked -= HandleMenuItemClicked;
+					newListItem.Clicked += HandleMenuItemClicked;
 					
-					_visibleMissionItems.Add (newScreen);
+					_visibleMissionItems.Add (newListItem);
 				}
 			}
 		}

@@ -41,10 +41,10 @@ public class SwitchPerfScene : MonoBehaviour {
 		// See if there's any touch data for us to process
 		if (Input.touchCount > 0)
 		{
-			Touch tenTouch = Input.GetTouch (0);
+			Touch firstTouch = Input.GetTouch (0);
 			
 			// Lifting the first touch loads the next scene.
-			if (tenTouch.phase == TouchPhase.Ended) {
+			if (firstTouch.phase == TouchPhase.Ended) {
 				Application.LoadLevel(newLevelToLoad);
 			}
 		}
