@@ -146,14 +146,12 @@ public class IAPManagerGooglePlay : IAPManager
 
 	private void QueryInventorySucceededHandler(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
 	{
-		GoogleSkuInfo skuToUpdate;
 		foreach (GoogleSkuInfo curGoogleSku in skus)
 		{
-			skuToUpdate = curGoogleSku;
-			Debug.Log("Query Returned: " + skuToUpdate);
-			_infoProducts.RemoveAll(toRemove => toRemove.id == ConvertAndroidProductIDToIAPPackID(skuToUpdate.productId));
-			String trimmedTitle = TrimGooglePlayProductTitle(skuToUpdate.title);
-			var curInfo = new IAPProductInfo(ConvertAndroidProductIDToIAPPackID(skuToUpdate.productId), trimmedTitle, skuToUpdate.price);
+			Debug.Log("Query Returned: " + curGoogleSku);
+			_infoProducts.RemoveAll(toRemove => toRemove.id == ConvertAndroidProductIDToIAPPackID(curGoogleSku.productId));
+			String trimmedTitle = TrimGooglePlayProductTitle(curGoogleSku.title);
+			var curInfo = new IAPProductInfo(ConvertAndroidProductIDToIAPPackID(curGoogleSku.productId), trimmedTitle, curGoogleSku.price);
 			_infoProducts.Add(curInfo);
 		}
 

@@ -71,7 +71,7 @@ public class VertexColorer : MonoBehaviour {
 		// we don't seem to care about uvs for vertex colors, but need these anyways
 		Vector2[] uvs = new Vector2[] { 
 			new Vector2(0, 0), 
-			new Vector3(0, 1),
+			new Vector2(0, 1),
 			new Vector2(1, 1),
 			new Vector2(1, 0) };
 		
